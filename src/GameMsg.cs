@@ -69,6 +69,12 @@ public class GameMsg : MonoBehaviour
 				case 60:
 					DealMsg_4_60(msg);
 					break;
+                case 40:
+                    DealMsg_4_40(msg);
+                    break;
+                case 41:
+                    DealMsg_4_41(msg);
+                    break;
                 case 100 :
                     DealMsg_4_100(msg);
                     break;
@@ -437,6 +443,26 @@ public class GameMsg : MonoBehaviour
 		}
 		GameRun.Self.G_Reconnect(playstatelist,testvalues);
 	}
+
+    /// <summary>
+    /// 智能开关能否使用
+    /// </summary>
+    /// <param name="msg"></param>
+    private void DealMsg_4_40(MessageDate msg)
+    {
+        byte ret = msg.ReadByte();
+        ZNkaig.Self.Allkaig(ret);
+    }
+
+    /// <summary>
+    /// 智能开关状态
+    /// </summary>
+    /// <param name="msg"></param>
+    private void DealMsg_4_41(MessageDate msg)
+    {
+        byte ret = msg.ReadByte();
+        ZNkaig.Self.SetZnkaig(ret);
+    }
 
     /// <summary>
     /// 介绍到不是玩家第一个进入此房间时的标记

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
+using paiEvent = Pk.paiEvent;
 
 public class GameRun : MonoBehaviour
 {
@@ -54,6 +55,7 @@ public class GameRun : MonoBehaviour
         MessageLogic.event_DecodeMsg_2_11 += new Event_DecodeMsg_2_11(MessageLogic_event_DecodeMsg_2_11);
         MessageLogic.event_Desk += new Event_Desk(MessageLogic_event_Desk);
         MessageLogic.event_DeskPlayerChangeInfo += new Event_Player_Change(MessageLogic_event_DeskPlayerChangeInfo);
+        MessageLogic.event_ChangeDeskColor += new Event_ChangeDeskColor(MessageLogic_event_ChangeDeskColor);
     }
 
     void MessageLogic_event_DecodeMsg_2_11(int ret, int opt, CurrRoomInfo roomInfo, string desc)
@@ -189,7 +191,13 @@ public class GameRun : MonoBehaviour
     }
     public void G_Init()
     {
-       
+        uitypetishi.Self.Hide();
+        UiShowSpe.Self.Hide();
+        UIbipai.Self.init();
+        UIbipai.Self.Hide_jifen();
+        Bipai.Self.Init();
+        UIfanjiandj.solf.Hide_caifubelv();
+        UIchupOk.solf.Hide();
     }
 
     
@@ -209,7 +217,7 @@ public class GameRun : MonoBehaviour
         UIFrmTips.Self.HideTip();
         UIChuapai.Self.init();
         playerHandpai.SetMyPaiValue(mypaival);
-        forsechupai.Self.SetMypai(mypaival);
+        PkHelp.Self.SetMypai(mypaival);
         HandpaiFX.Self.FenX_mypai();
         foreach (Playsate s in playsate)
         {
@@ -230,11 +238,11 @@ public class GameRun : MonoBehaviour
         UIMainOper.Self.Hide();
         UIFrmTips.Self.HideTip();
 
-        forsechupai.Self.Init();
+        PkHelp.Self.Init();
         UIChuapai.Self.init();
 
         playerHandpai.SetMyPaiValue(paival);
-        forsechupai.Self.SetMypai(paival);
+        PkHelp.Self.SetMypai(paival);
         StartCoroutine(Playdeskpai());
     }
 

@@ -189,9 +189,9 @@ public class HandpaiFX : MonoBehaviour
 		//分类牌值
 		foreach (Pk i in Mypai)
 		{
-			// Only cards in the Not_check or TIM_check state are analysed, so other cards appear
+			// Only cards in the No_check or TIM_check state are analysed, so other cards appear
 			// in no bucket or candidate.
-			if (i.PaiCheck == PaiCheckType.Not_check || i.PaiCheck == PaiCheckType.TIM_check)
+			if (i.PaiCheck == PaiCheckType.No_check || i.PaiCheck == PaiCheckType.TIM_check)
 			{
 				All_paival[i.Paival].val_pai.Add(i);
 			}

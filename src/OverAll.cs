@@ -37,7 +37,6 @@ public class SpeciaPaitype
     public static string RetSpeText(PaiType tmptype)
     {
         string tmpstr = string.Empty;
-        // PAIX_WDST has no case and falls through to the empty string.
         switch (tmptype)
         {
             case PaiType.PAIX_QINGL:
@@ -68,6 +67,9 @@ public class SpeciaPaitype
                 tmpstr = GameString.cnString.Sgc_s;
                 break;
             case PaiType.PAIX_STST:
+                tmpstr = GameString.cnString.Sts_t;
+                break;
+            case PaiType.PAIX_WDST:
                 tmpstr = GameString.cnString.Wds_t;
                 break;
             case PaiType.PAIX_LDB:

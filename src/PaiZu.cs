@@ -3,19 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Server-side card values for the three groups of one hand.
-/// </summary>
-public class Playhandpai
-{
-    public PaiType tdpaitype;//特殊牌
-    public List<int> tdpai;//特殊牌
-    public PaiType zdpaitype;//中墩牌型
-    public List<int> zdpai;//中墩
-    public PaiType wdpaitype;//尾牌牌型
-    public List<int> wdpai;//尾敦
-}
-
-/// <summary>
 /// Shows one seat's three card groups: 3 cards in tdpai and 5 each in zdpai and wdpai, found as
 /// children desk_0 and up.
 /// </summary>

@@ -329,6 +329,51 @@ public class PkHelp : MonoBehaviour {
 	
 	
 	
+	/// <summary>
+	/// 倒计时结束代为出牌: the tail is the strongest five of the hand, the middle the strongest five of the
+	/// rest and the head the last three, so no row is stronger than the row below it.
+	/// </summary>
+	public void UIdaojishi() {
+		Handspai.Self.currlunspec = false;
+		List<Pk> tdpai = new List<Pk>(Handspai.Self.Mypai);
+		List<Pk> wdpai = Take_maxpaizu(tdpai);
+		List<Pk> zdpai = Take_maxpaizu(tdpai);
+		PaiType tdpaitype = Get_paitype(ref tdpai);
+		PaiType zdpaitype = Get_paitype(ref zdpai);
+		PaiType wdpaitype = Get_paitype(ref wdpai);
+		GameMsg.Self.SendMsg_4_21(0, tdpaitype, tdpai, zdpaitype, zdpai, wdpaitype, wdpai);
+	}
+	
+	/// <summary>
+	/// Takes the strongest five cards out of the list and returns them.
+	/// </summary>
+	private List<Pk> Take_maxpaizu(List<Pk> pais) {
+		List<Pk> maxpaizu = null;
+		PaiType maxtype = PaiType.PAIX_NULL;
+		for(int mask = 0; mask < (1 << pais.Count); mask++)
+		{
+			if(System.Numerics.BitOperations.PopCount((uint)mask) != 5)
+				continue;
+			List<Pk> paizu = new List<Pk>();
+			for(int i = 0; i < pais.Count; i++)
+			{
+				if((mask & (1 << i)) != 0)
+					paizu.Add(pais[i]);
+			}
+			PaiType type = Get_paitype(ref paizu);
+			if(maxpaizu == null || type > maxtype || (type == maxtype && Cont_paizu(type, paizu, maxpaizu) == 3))
+			{
+				maxpaizu = paizu;
+				maxtype = type;
+			}
+		}
+		foreach(Pk pai in maxpaizu)
+		{
+			pais.Remove(pai);
+		}
+		return maxpaizu;
+	}
+	
 	public int Cont_paizu(PaiType type, List<Pk> paizu_0,  List<Pk> paizu_1 ){//1表示平局, 3表示paizu_0胜, 2表示paizu_1胜
 		int res = 0;
 		paiorder(ref paizu_0);

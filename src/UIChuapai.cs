@@ -279,7 +279,7 @@ public class UIChuapai : MonoBehaviour {
         List<Pk> tpai = new List<Pk>();
         foreach (Pk k in Handspai.Self.Mypai)
         {
-            if (k.PaiCheck == PaiCheckType.No_pai)
+            if (k.PaiCheck == PaiCheckType.No_check)
             {
                 tpai.Add(k);
             }

@@ -94,7 +94,7 @@ public class UIDaoJiShi : MonoBehaviour {
             switch (opt)
             {
                 case 1:
-                    forsechupai.Self.UIdaojishi();
+                    PkHelp.Self.UIdaojishi();
                     break;
                 case 2:
                     // On timeout a player still at the table cancels matching; in a non-owner room
