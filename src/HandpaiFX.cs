@@ -519,10 +519,10 @@ public class HandpaiFX : MonoBehaviour
 				for (byte i = 0; i < 3; i++)
 				{
 					// Only the first card of each needed value is taken, so duplicate values add
-					// one card each.
+					// one card each. Value 1 is the ace below a 2.
 					foreach (Pk p in copyPai)
 					{
-						if (p.Paival == Ssunz[0, i])
+						if (p.Paival == Ssunz[0, i] || p.Paival == Ssunz[0, i] + 13)
 						{
 							be_spec_pai.Add(p);
 							break;
@@ -535,9 +535,9 @@ public class HandpaiFX : MonoBehaviour
 				}
 				for (byte i = 0; i < 5; i++)
 				{
-					foreach (Pk p in Mypai)
+					foreach (Pk p in copyPai)
 					{
-						if (p.Paival == Ssunz[1, i])
+						if (p.Paival == Ssunz[1, i] || p.Paival == Ssunz[1, i] + 13)
 						{
 							be_spec_pai.Add(p);
 							break;
@@ -550,9 +550,9 @@ public class HandpaiFX : MonoBehaviour
 				}
 				for (byte i = 0; i < 5; i++)
 				{
-					foreach (Pk p in Mypai)
+					foreach (Pk p in copyPai)
 					{
-						if (p.Paival == Ssunz[2, i])
+						if (p.Paival == Ssunz[2, i] || p.Paival == Ssunz[2, i] + 13)
 						{
 							be_spec_pai.Add(p);
 							break;
@@ -633,6 +633,7 @@ public class HandpaiFX : MonoBehaviour
 					{
 						temp[pc.Paival]++;
 					}
+					temp[1] = temp[14];
 				}
 			}
 		}
@@ -645,10 +646,11 @@ public class HandpaiFX : MonoBehaviour
 	byte find5ls(byte[] mycopypai)
 	{
 		byte[] copyPai = new byte[15];
-		// Works on a copy so the caller's counts are unchanged when this branch is abandoned.
-		System.Array.Copy(mycopypai, copyPai, 15);
 		for (byte i = 1; i < 11; i++)
 		{
+			// Works on a fresh copy for each window, so the counts are whole again when a window
+			// is abandoned.
+			System.Array.Copy(mycopypai, copyPai, 15);
 			if (copyPai[i] > 0 && copyPai[i + 1] > 0 && copyPai[i + 2] > 0 && copyPai[i + 3] > 0 && copyPai[i + 4] > 0)
 			{
 				for (byte j = i; j < i + 5; j++)
