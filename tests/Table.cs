@@ -182,11 +182,10 @@ public sealed class Table : IDisposable
     /// <summary>
     /// Card objects of the comparison table, given these values.
     /// </summary>
-    public static List<Pk> Pks(string names)
+    public static List<Pk> Pks(string names, int from = 0)
     {
         List<Pk> pool = Bipai.Self.Allplaypai.SelectMany(p => p.tdpai.Concat(p.zdpai).Concat(p.wdpai)).ToList();
-        int[] values = Cards(names);
-        return values.Select((v, i) => { pool[i].RealVal = v; return pool[i]; }).ToList();
+        return Cards(names).Select((v, i) => { pool[from + i].RealVal = v; return pool[from + i]; }).ToList();
     }
 
     public static string Hand(IEnumerable<Pk> cards)
