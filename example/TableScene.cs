@@ -191,6 +191,11 @@ public static class TableScene
         Transform teachPanel = Go("TeachPanel", teach.transform).transform;
         teach.panel = Go("pages", teachPanel).transform;
         teach.page = Points(teach.panel, "page", 3);
+        for (int i = 0; i < 3; i++)
+        {
+            teach.page[i].localPosition = new Vector3(550 * i, 0, 0);
+            teach.page[i].gameObject.AddComponent<UISprite>().spriteName = "teach" + i;
+        }
         foreach (string n in new[] { "btnNext:下一页", "btnLast:上一页", "btnClose:关闭" }) Button(teachPanel, n);
         teach.tran = new[] { teachPanel };
 

@@ -43,7 +43,8 @@ public static class TableScreen
 
     static void Walk(List<GameObject> objects, string parentPath, StringBuilder sb)
     {
-        foreach (GameObject go in objects)
+        // Cards in the order they lie, along the row.
+        foreach (GameObject go in objects.OrderBy(o => o.GetComponent<Pk>() != null ? o.transform.localPosition.z : 0))
         {
             if (!go.activeInHierarchy) continue;
             string path = parentPath + go.name;
@@ -83,7 +84,9 @@ public static class TableScreen
             case UILabel label:
                 return label.enabled && label.text.Length > 0 && label.bColor.a > 0 ? "\"" + label.text + "\"" : null;
             case UISprite sprite:
-                return sprite.enabled && sprite.spriteName.Length > 0 ? "[" + sprite.spriteName + "]" : null;
+                Vector3 at = sprite.transform.position;
+                return sprite.enabled && sprite.spriteName.Length > 0
+                    ? "[" + sprite.spriteName + "]" + (at.x != 0 || at.y != 0 ? string.Format(CultureInfo.InvariantCulture, " at ({0:F0}, {1:F0})", at.x, at.y) : "") : null;
             case AudioSource audio:
                 return audio.isPlaying ? string.Format(CultureInfo.InvariantCulture, "sound {0} playing, volume {1:F2}", audio.clip.name, audio.volume) : null;
             case Camera cam:
