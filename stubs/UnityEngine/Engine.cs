@@ -24,8 +24,7 @@ namespace UnityEngine
         public static readonly string[] Layers = new string[32];
         /// <summary>What played: animations, sounds and particles, in order.</summary>
         public static readonly List<string> Plays = new List<string>();
-        /// <summary>Everything Debug logged; script exceptions are logged as errors, as Unity does.</summary>
-        public static readonly List<string> Log = new List<string>();
+        /// <summary>The errors Debug logged; script exceptions are logged as errors, as Unity does.</summary>
         public static readonly List<string> Errors = new List<string>();
 
         public static IReadOnlyList<GameObject> Roots { get { return roots; } }
@@ -37,7 +36,6 @@ namespace UnityEngine
             behaviours.Clear();
             coroutines.Clear();
             Plays.Clear();
-            Log.Clear();
             Errors.Clear();
             Array.Clear(Layers, 0, Layers.Length);
             Layers[0] = "Default";
@@ -222,7 +220,6 @@ namespace UnityEngine
         static void Write(object message, bool error)
         {
             string text = message?.ToString();
-            EngineHost.Log.Add(text);
             if (error) EngineHost.Errors.Add(text);
             Console.Error.WriteLine(text);
         }
@@ -236,7 +233,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { WindowsEditor, WindowsPlayer, WindowsWebPlayer, LinuxPlayer }
+    public enum RuntimePlatform { WindowsEditor, WindowsWebPlayer, LinuxPlayer }
 
     public static class Application
     {

@@ -115,8 +115,6 @@ namespace UnityEngine
         internal bool self = true;
         internal bool asset;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -237,8 +235,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
-        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -338,7 +334,5 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public Transform Find(string name) { return FindChild(name); }
     }
 }

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Nothing = 4 }
 
     public class Camera : Behaviour
     {
@@ -14,12 +14,10 @@ namespace UnityEngine
         public float fieldOfView = 60;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Shader replacementShader { get; private set; }
-        public string replacementTag { get; private set; }
 
         public void SetReplacementShader(Shader shader, string replacementTag)
         {
             replacementShader = shader;
-            this.replacementTag = replacementTag;
         }
     }
 
