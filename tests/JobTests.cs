@@ -294,7 +294,7 @@ public class JobTests
     /// <summary>
     /// The comparison messages of a round in which server seat 3 (local 1) shoots seat 1 (local 3).
     /// </summary>
-    public static void Compare(Table table, long special = 0)
+    internal static void Compare(Table table, long special = 0)
     {
         table.Deliver(4, 49, (byte)4,
             (byte)2, 0L, (byte)2, Cards("10H 10D 5C"), (byte)4, Cards("7C 7H 7D 4D 3H"), (byte)6, Cards("AS KS QS JS 9S"),
