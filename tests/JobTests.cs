@@ -393,14 +393,21 @@ public class JobTests
     }
 
     [Fact]
-    public void NextRoundFlagThenClearsTheTable()
+    public void SpecialHandShownApartThenNextRoundClearsTheTable()
     {
         using var table = new Table();
         table.Deal(MyHand);
         table.Deliver(4, 100, (byte)1);
         Assert.True(IPSuanfen.Self.needSend4_100);
         Compare(table, SpeciaPaitype.SAN_SHUN_ZI);
-        table.Run(8);
+        table.Run(3);
+        Assert.Equal("特殊牌型", Text("uitypetishi/play1/form/play2/paitype"));
+        Assert.Contains("play1: animation bipaianim", EngineHost.Plays);
+        table.Run(20.2f);
+        Assert.Equal("三顺子", Text("uitypetishi/play1/form/play2/paitype"));
+        Assert.True(Shown("UiShowSpe/spe1/deskcard#12"));
+        Assert.Equal("+6", Text("UIdaQiang/defen1/Label"));
+        Assert.Equal("-3", Text("UIdaQiang/defen0/Label"));
         table.Deliver(4, 100, (byte)2);
         Assert.False(Shown("UiShowSpe/spe1"));
         Assert.False(Shown("uitypetishi/play1/form/play2"));
