@@ -46,14 +46,6 @@ namespace ClientSocket
             }
         }
 
-        public void Close()
-        {
-            if (client != null)
-            {
-                client.Close();
-            }
-        }
-
         private void ReceiveLoop()
         {
             try

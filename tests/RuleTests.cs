@@ -289,7 +289,6 @@ public class RuleTests
         Assert.Equal(msg.ToArray(), received);
         client.Send(Message(4, 1, (byte)2).ToArray());
         Assert.Equal(new byte[] { 4, 1, 2 }, SocketClient.ReadFrame(stream));
-        client.Close();
         listener.Stop();
     }
 
