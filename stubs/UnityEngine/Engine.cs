@@ -83,6 +83,8 @@ namespace UnityEngine
             }
             foreach (Coroutine c in coroutines.ToList())
             {
+                // One stopped earlier in this frame does not run.
+                if (!coroutines.Contains(c)) continue;
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy)
                 {
                     coroutines.Remove(c);

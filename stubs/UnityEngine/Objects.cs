@@ -134,14 +134,19 @@ namespace UnityEngine
         public bool active
         {
             get { return activeInHierarchy; }
-            set { self = value; }
+            set { SetActive(value); }
         }
 
-        public void SetActive(bool value) { self = value; }
+        // As in Unity, turning objects off stops their behaviours' coroutines at once.
+        public void SetActive(bool value)
+        {
+            self = value;
+            if (!value) EngineHost.coroutines.RemoveAll(c => !c.owner.gameObject.activeInHierarchy);
+        }
 
         public void SetActiveRecursively(bool value)
         {
-            self = value;
+            SetActive(value);
             foreach (Transform child in transform.children) child.gameObject.SetActiveRecursively(value);
         }
 
