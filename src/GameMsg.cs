@@ -452,6 +452,15 @@ public class GameMsg : MonoBehaviour
     {
         byte ret = msg.ReadByte();
         ZNkaig.Self.Allkaig(ret);
+        // The switch's button comes up only where the switch may be used.
+        if (ret == 1)
+        {
+            ZNkaig.Self.Hide();
+        }
+        else
+        {
+            ZNkaig.Self.Hide_all();
+        }
     }
 
     /// <summary>
