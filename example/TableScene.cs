@@ -18,6 +18,9 @@ public static class TableScene
         EngineHost.Layers[9] = "3d";
         GameObject handCard = CardPrefab("handcard");
         GameObject deskCard = CardPrefab("deskcard");
+        // The table's dealt cards lie face down until the code turns them.
+        GameObject backCard = CardPrefab("deskcard");
+        backCard.GetComponent<Pk>().TurnRound = true;
 
         Go("HallCamera", null, typeof(Camera), typeof(UIHall));
 
@@ -39,11 +42,11 @@ public static class TableScene
         Add<Renderer>(game.transform, "table").material = table;
         Handspai hands = game.AddComponent<Handspai>();
         hands.KeyPoint = Points(game.transform, "seat", Seats);
-        hands.PrefPai = deskCard;
+        hands.PrefPai = backCard;
         hands.hanpaiPrefPai = handCard;
         DeskPai pile = game.AddComponent<DeskPai>();
         pile.KeyPoint = Points(game.transform, "pile", 1);
-        pile.Preset = deskCard;
+        pile.Preset = backCard;
 
         Bipai bipai = Go("Bipai", null).AddComponent<Bipai>();
         bipai.Allplaypai = new PaiZu[Seats];
