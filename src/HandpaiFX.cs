@@ -522,7 +522,7 @@ public class HandpaiFX : MonoBehaviour
 					// one card each. Value 1 is the ace below a 2.
 					foreach (Pk p in copyPai)
 					{
-						if (p.Paival == Ssunz[0, i] || p.Paival == Ssunz[0, i] + 13)
+						if (p.Paival == Ssunz[0, i] || (Ssunz[0, i] == 1 && p.Paival == 14))
 						{
 							be_spec_pai.Add(p);
 							break;
@@ -537,7 +537,7 @@ public class HandpaiFX : MonoBehaviour
 				{
 					foreach (Pk p in copyPai)
 					{
-						if (p.Paival == Ssunz[1, i] || p.Paival == Ssunz[1, i] + 13)
+						if (p.Paival == Ssunz[1, i] || (Ssunz[1, i] == 1 && p.Paival == 14))
 						{
 							be_spec_pai.Add(p);
 							break;
@@ -552,7 +552,7 @@ public class HandpaiFX : MonoBehaviour
 				{
 					foreach (Pk p in copyPai)
 					{
-						if (p.Paival == Ssunz[2, i] || p.Paival == Ssunz[2, i] + 13)
+						if (p.Paival == Ssunz[2, i] || (Ssunz[2, i] == 1 && p.Paival == 14))
 						{
 							be_spec_pai.Add(p);
 							break;
