@@ -12,7 +12,7 @@ using UnityEngine;
 /// one a line:
 ///   run SECONDS            run frames for that much game time
 ///   click PATH             the mouse events Unity sends to a clicked object (it needs an enabled collider)
-///   send PATH METHOD [ARG] send a method name to an object, as an NGUI button does
+///   send PATH METHOD       send a method name to an object, as an NGUI button does
 ///   call TYPE.METHOD [ARGS] call a public static method (hall panels, chat: callers outside this program)
 ///   screen                 print the screen
 ///   screensize W H         set the screen size (before the first frame)
@@ -58,7 +58,7 @@ public static class Program
             case "click":
                 return Click(TableScreen.Find(words[1]));
             case "send":
-                return Send(TableScreen.Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+                return Send(TableScreen.Find(words[1]), words[2]);
             case "call":
                 return Call(words[1], words.Skip(2).ToArray());
             case "screen":
@@ -95,18 +95,10 @@ public static class Program
         return "";
     }
 
-    static string Send(GameObject go, string method, string arg)
+    static string Send(GameObject go, string method)
     {
         if (!go.activeInHierarchy) return "inactive\n";
-        if (arg == null)
-        {
-            go.SendMessage(method);
-            return "";
-        }
-        MethodInfo m = go.GetComponents<MonoBehaviour>().Select(c => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            .FirstOrDefault(k => k != null && k.GetParameters().Length == 1);
-        if (m == null) return "no method " + method + " with one argument\n";
-        go.SendMessage(method, Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture));
+        go.SendMessage(method);
         return "";
     }
 

@@ -352,14 +352,14 @@ public class PkHelp : MonoBehaviour {
 		PaiType maxtype = PaiType.PAIX_NULL;
 		for(int mask = 0; mask < (1 << pais.Count); mask++)
 		{
-			if(System.Numerics.BitOperations.PopCount((uint)mask) != 5)
-				continue;
 			List<Pk> paizu = new List<Pk>();
 			for(int i = 0; i < pais.Count; i++)
 			{
 				if((mask & (1 << i)) != 0)
 					paizu.Add(pais[i]);
 			}
+			if(paizu.Count != 5)
+				continue;
 			PaiType type = Get_paitype(ref paizu);
 			if(maxpaizu == null || type > maxtype || (type == maxtype && Cont_paizu(type, paizu, maxpaizu) == 3))
 			{

@@ -125,7 +125,5 @@ namespace UnityEngine
 
         /// <summary>From min up to, not including, max.</summary>
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-
-        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     }
 }

@@ -124,7 +124,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
         public int layer { get; set; }
-        public bool activeSelf { get { return self; } }
 
         public bool activeInHierarchy
         {

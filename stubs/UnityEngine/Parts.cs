@@ -56,13 +56,10 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public string playing { get; private set; }
-
         public bool Play() { return Play("default"); }
 
         public bool Play(string animation)
         {
-            playing = animation;
             EngineHost.Plays.Add(name + ": animation " + animation);
             return true;
         }
@@ -70,15 +67,12 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
             EngineHost.Plays.Add(name + ": particles");
         }
 
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
     }
 
     public class AudioSource : Behaviour
@@ -116,11 +110,8 @@ namespace UnityEngine
             switch (Path.GetExtension(file).ToLowerInvariant())
             {
                 case ".wav":
-                case ".ogg":
-                case ".mp3":
                     return new AudioClip { name = name };
                 case ".png":
-                case ".jpg":
                     return new Texture { name = name };
                 default:
                     return new TextAsset { name = name, text = File.ReadAllText(file) };
