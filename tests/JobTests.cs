@@ -63,6 +63,15 @@ public class JobTests
         Assert.False(Get<UILabel>("UIUserInfo/user1/name").enabled);
         table.Deliver(3, 3, (byte)20, 500L);
         Assert.Equal("500", Text("UIfanjiandj/fanjiandj/coin"));
+
+        table.Deal(MyHand);
+        Compare(table);
+        table.Run(34);
+        table.Desk(4, 0, 0);
+        table.Deal(MyHand);
+        Compare(table);
+        table.Run(29);
+        Assert.Equal("+300", Text("IPSuanfen/play_1/mianban/heji/heji"));
     }
 
     [Fact]
@@ -85,26 +94,25 @@ public class JobTests
         Assert.Equal(7, leave.ReadInt32());
         Assert.False(Shown("UIMainOper/btnBegin"));
 
-        DeskPlayerState(0);
+        table.Deliver(4, 1, (byte)2, (byte)0);
         Go("UIMainOper").SendMessage("sm_Ready_Click");
         Assert.Equal(1, table.Expect(3, 1).ReadByte());
 
-        DeskPlayerState(1);
-        table.Desk(4, 0, 0);
-        UIMainOper.Self.ShowGameOper(2);
+        table.Deliver(4, 1, (byte)2, (byte)1);
+        table.Deliver(4, 100, (byte)2);
         Assert.True(Shown("UIMainOper/btnReady"));
-        Assert.Equal("换桌", Text("UIMainOper/btnLeave/Label"));
+        Assert.Equal("退出", Text("UIMainOper/btnLeave/Label"));
+        table.Run(3);
+        MessageManage.Received(Message(2, 11, (byte)1, (byte)2, 7, (byte)0, "room").ToArray());
+        table.Deliver(4, 100, (byte)2);
         table.Run(7.1f);
         Assert.Equal("1", Text("UIDaoJiShi/zi"));
+        Assert.Empty(table.Sent());
         table.Run(1);
         Assert.Equal(2, table.Expect(3, 1).ReadByte());
+        Assert.Equal(2, table.Expect(2, 11).ReadByte());
         Assert.True(Shown("UIMainOper/btnBegin"));
         Assert.False(Shown("UIDaoJiShi"));
-    }
-
-    static void DeskPlayerState(byte state)
-    {
-        global::Desk.Players[0].State = state;
     }
 
     [Fact]
@@ -121,7 +129,9 @@ public class JobTests
     {
         using var table = new Table();
         table.Deliver(4, 10, Cards("3H 10D AS 7C 5C KS 7H 4D QS 10H JS 7D 9S"));
-        table.Run(4);
+        table.Run(0.1f);
+        Assert.Equal("(back)", TableScreen.Card(Get<Pk>("GameRun/pile0/deskcard#51")));
+        table.Run(3.9f);
         table.Expect(4, 10);
         List<Pk> mine = Handspai.Self.Mypai;
         Assert.Equal("AS KS QS JS 10H 10D 9S 7H 7C 7D 5C 4D 3H", Hand(mine).Replace("♠", "S").Replace("♥", "H").Replace("♦", "D").Replace("♣", "C"));
@@ -133,6 +143,7 @@ public class JobTests
         for (int seat = 1; seat < 4; seat++)
         {
             Assert.Equal(13, Enumerable.Range(0, 13).Count(i => Go("GameRun/seat" + seat + "/deskcard#" + i).activeInHierarchy));
+            Assert.Equal("(back)", TableScreen.Card(Get<Pk>("GameRun/seat" + seat + "/deskcard#12")));
         }
         Assert.DoesNotContain(Enumerable.Range(0, 52), i => Go("GameRun/pile0/deskcard#" + i).activeInHierarchy);
     }
@@ -280,6 +291,7 @@ public class JobTests
         table.Deliver(4, 11, (byte)30);
         table.Deliver(4, 21, (byte)3, (byte)1);
         Assert.True(Shown("UIchupOk/ok1"));
+        Assert.Equal("(back)", TableScreen.Card(Get<Pk>("GameRun/seat1/deskcard#0")));
         Assert.False(Shown("UIchupOk/ok0"));
         table.Run(1);
         Assert.All(Enumerable.Range(0, 13), i => Assert.Equal(0, Go("GameRun/seat1/deskcard#" + i).transform.localPosition.z));
@@ -387,6 +399,7 @@ public class JobTests
         Assert.Equal("A♠ K♠ Q♠ J♠", Hand(Handspai.Self.Mypai.Take(4)));
         Assert.All(Handspai.Self.Mypai, c => Assert.True(c.Visible && c.eventsate));
         Assert.True(Shown("UIchupOk/ok1"));
+        Assert.Equal("(back)", TableScreen.Card(Get<Pk>("GameRun/seat1/deskcard#0")));
         Assert.True(Shown("UIbuttopt/yid"));
         Assert.Equal("20", Text("UIDaoJiShi/zi"));
         Assert.True(Get<Collider>("UIbuttopt/tongh").enabled);
@@ -422,18 +435,24 @@ public class JobTests
     public void AutoPlaySwitchFollowsRepliesAndSendsChanges()
     {
         using var table = new Table();
+        Assert.False(Shown("ZNkaig/btnZn"));
         Go("ZNkaig").SendMessage("Show");
         global::Program.Command("click ZNkaig/chec");
         Go("ZNkaig").SendMessage("ChecSend4_41");
         Assert.DoesNotContain("4_41", table.Sent());
+        table.Deliver(4, 40, (byte)0);
+        Assert.False(Shown("ZNkaig/btnZn"));
 
         table.Deliver(4, 40, (byte)1);
+        Assert.True(Shown("ZNkaig/btnZn"));
+        Assert.False(Shown("ZNkaig/chec"));
         Go("ZNkaig").SendMessage("ChecSend4_41");
         Assert.Equal(1, table.Expect(4, 41).ReadByte());
         table.Deliver(4, 41, (byte)1);
         Assert.True(ZNkaig.Self.Znkaig);
         Go("ZNkaig").SendMessage("ChecSend4_41");
         Assert.DoesNotContain("4_41", table.Sent());
+        Go("ZNkaig").SendMessage("Show");
         global::Program.Command("click ZNkaig/chec");
         Go("ZNkaig").SendMessage("ChecSend4_41");
         Assert.Equal(2, table.Expect(4, 41).ReadByte());
@@ -579,8 +598,10 @@ public class JobTests
         Assert.Null(UIItemSlot.itemInHand);
         Assert.Same(sword, Get<UIItemStorage>("Storage").GetItem(2));
 
-        for (int i = 0; i < 20 && equipment.GetItem(InvBaseItem.Slot.Head) == null; i++) global::Program.Command("click RandomItem");
-        Assert.Equal("Helmet", equipment.GetItem(InvBaseItem.Slot.Head).baseItem.name);
-        Assert.Equal("helmet", Go("Character/HeadPoint").transform.GetChild(0).name);
+        InvGameItem shield = equipment.GetItem(InvBaseItem.Slot.Shield);
+        global::Program.Command("click RandomItem");
+        InvGameItem item = System.Enum.GetValues<InvBaseItem.Slot>().Select(equipment.GetItem).Single(k => k != null && k != shield);
+        Assert.InRange(item.itemLevel, item.baseItem.minItemLevel, item.baseItem.maxItemLevel);
+        Assert.InRange((int)item.quality, 0, 11);
     }
 }

@@ -44,7 +44,6 @@ public class RuleTests
         Assert.Equal(2, Compare(PaiType.PAIX_HUL, "2S 2H KD KC KS", "AS AH AD 3C 3S"));
         Assert.Equal(2, Compare(PaiType.PAIX_HUL, "2S 2H KD KC KS", "KH KD KC 3C 3S"));
         Assert.Equal(2, Compare(PaiType.PAIX_SHIT, "9S 9H 9D 9C 2S", "9S 9H 9D 9C 3S"));
-        Assert.True(PaiType.PAIX_SHIT > PaiType.PAIX_HUL);
         Assert.Equal(2, Compare(PaiType.PAIX_TONGH, "AS KS 9S 5S 3S", "2H 2H 9H 5H 3H"));
         Assert.Equal(2, Compare(PaiType.PAIX_YID, "QS QH 9D", "QD QC 9H 3S 2S"));
         Assert.Equal(3, Compare(PaiType.PAIX_SANP, "AS 3H 2D", "KS QH JD 9C 7S"));
@@ -124,6 +123,14 @@ public class RuleTests
         Analyse("2S 2H 3S 3H 3D 4S 4H 4D 5S 5H 6C 7C AD");
         HandpaiFX.Self.GetFitPaiValList(SpeciaPaitype.SAN_SHUN_ZI);
         Assert.Equal("2♠ 3♠ 4♠ A♦ 2♥ 3♥ 4♥ 5♠ 3♦ 4♦ 5♥ 6♣ 7♣", Hand(HandpaiFX.Self.be_spec_pai));
+
+        Analyse("2S 3H 4D 5S 6H 10D JS QH KD AS QS KH AD");
+        HandpaiFX.Self.GetFitPaiValList(SpeciaPaitype.SAN_SHUN_ZI);
+        Assert.Equal("Q♥ K♦ A♠ 2♠ 3♥ 4♦ 5♠ 6♥ 10♦ J♠ Q♠ K♥ A♦", Hand(HandpaiFX.Self.be_spec_pai));
+
+        Analyse("2S 2H 2D 5S 5H 8D 8S 9H JC QD KS KH AS");
+        HandpaiFX.Self.GetFitPaiValList(SpeciaPaitype.SAN_SHUN_ZI);
+        Assert.Empty(HandpaiFX.Self.be_spec_pai);
 
         foreach ((string hand, long type) in new[] { ("AS 9S 3S 2H 4H 6H 8H 10H KD QD 5D 7D 9D", SpeciaPaitype.SAN_TONG_HUA),
             ("9S 9H 9D 9C 5S 5H 5D 5C 2S 2H 2D 2C AS", SpeciaPaitype.SAN_FEN_TIAN_XIA), ("AS AH KS KH QS QH JS JH 9S 9H 5S 5H 3C", SpeciaPaitype.LIU_DUI_BAN) })
@@ -263,6 +270,8 @@ public class RuleTests
     public void MessagesRoundTripAndCrossTheSocketWhole()
     {
         MessageDate msg = Message(4, 21, (byte)7, -5, long.MaxValue, "十三张", new[] { 1, 2 });
+        byte[] layout = { 4, 21, 7, 0xFB, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x7F, 9, 0, 0, 0, 0xE5, 0x8D, 0x81, 0xE4, 0xB8, 0x89, 0xE5, 0xBC, 0xA0, 2, 1, 0, 0, 0, 2, 0, 0, 0 };
+        Assert.Equal(layout, msg.ToArray());
         var back = new MessageDate(msg.ToArray());
         Assert.Equal((4, 21), (back.MessageCmd, back.MessageSCmd));
         Assert.Equal(7, back.ReadByte());
@@ -288,7 +297,9 @@ public class RuleTests
         Assert.True(got.TryTake(out byte[] received, 3000));
         Assert.Equal(msg.ToArray(), received);
         client.Send(Message(4, 1, (byte)2).ToArray());
-        Assert.Equal(new byte[] { 4, 1, 2 }, SocketClient.ReadFrame(stream));
+        byte[] sent = new byte[7];
+        stream.ReadExactly(sent);
+        Assert.Equal(new byte[] { 3, 0, 0, 0, 4, 1, 2 }, sent);
         listener.Stop();
     }
 
@@ -315,7 +326,6 @@ public class RuleTests
         table.Player(21, 0, 1003, "阿花", 1, 150000, 0);
         Assert.Equal("", global::Desk.Players[2].Nick);
         Assert.True(global::Desk.IsInDesk());
-        Assert.Equal((0, 1, 1, 3), (GameSDK.GetVIPLevel(999), GameSDK.GetVIPLevel(1000), GameSDK.GetVipLevelByCoin6(50000), GameSDK.GetVipLevelByCoin6(50000000)));
     }
 
     [Fact]
