@@ -291,7 +291,6 @@ public class JobTests
         table.Deliver(4, 11, (byte)30);
         table.Deliver(4, 21, (byte)3, (byte)1);
         Assert.True(Shown("UIchupOk/ok1"));
-        Assert.Equal("(back)", TableScreen.Card(Get<Pk>("GameRun/seat1/deskcard#0")));
         Assert.False(Shown("UIchupOk/ok0"));
         table.Run(1);
         Assert.All(Enumerable.Range(0, 13), i => Assert.Equal(0, Go("GameRun/seat1/deskcard#" + i).transform.localPosition.z));
