@@ -127,7 +127,7 @@ namespace UnityEngine
             return m;
         }
 
-        static void Call(MonoBehaviour b, string name)
+        internal static void Call(MonoBehaviour b, string name)
         {
             MethodInfo m = FindMethod(b.GetType(), name);
             if (m != null) Call(b, m, null);

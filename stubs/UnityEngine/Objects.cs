@@ -101,8 +101,7 @@ namespace UnityEngine
             else if (obj is Component c && c.gameObject != null)
             {
                 c.gameObject.components.Remove(c);
-                c.destroyed = true;
-                EngineHost.behaviours.Remove(c as MonoBehaviour);
+                c.Destroyed();
             }
         }
 
@@ -210,11 +209,7 @@ namespace UnityEngine
         {
             destroyed = true;
             EngineHost.roots.Remove(this);
-            foreach (Component c in components)
-            {
-                c.destroyed = true;
-                EngineHost.behaviours.Remove(c as MonoBehaviour);
-            }
+            foreach (Component c in components) c.Destroyed();
             foreach (Transform child in transform.children.ToList()) child.gameObject.DestroyTree();
         }
     }
@@ -239,6 +234,13 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
+
+        // As in Unity, a behaviour that has woken gets OnDestroy.
+        internal void Destroyed()
+        {
+            destroyed = true;
+            if (this is MonoBehaviour b && EngineHost.behaviours.Remove(b) && b.awoken) EngineHost.Call(b, "OnDestroy");
+        }
     }
 
     public class Behaviour : Component
@@ -261,6 +263,11 @@ namespace UnityEngine
             var c = new Coroutine(this, routine);
             if (c.Advance()) EngineHost.coroutines.Add(c);
             return c;
+        }
+
+        public void StopAllCoroutines()
+        {
+            EngineHost.coroutines.RemoveAll(c => c.owner == this);
         }
     }
 
