@@ -21,9 +21,14 @@ public class GameMsg : MonoBehaviour
         {
             self = this;
         }
-        // The handler is never unsubscribed here, so a destroyed instance stays attached to the
-        // event.
         MessageLogic.event_MessageArrivaled += DealGameMsg;
+    }
+    /// <summary>
+    /// 注销监听事件
+    /// </summary>
+    void OnDestroy()
+    {
+        MessageLogic.event_MessageArrivaled -= DealGameMsg;
     }
     #endregion 注册监听事件
 

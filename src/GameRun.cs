@@ -46,8 +46,7 @@ public class GameRun : MonoBehaviour
         playerHandpai = transform.GetComponent<Handspai>();
         playerDeskpai = transform.GetComponent<DeskPai>();
 
-        // Subscriptions to these static events are never removed in this class, so they outlive a
-        // destroyed instance.
+        // These static events outlive the scene, so OnDestroy removes the handlers again.
         Pk.paiClick += new paiEvent(pk_Mouse_Click);
         Pk.paiMouseIn += new paiEvent(pk_MouseIn);
         Pk.paiMouseOut += new paiEvent(pk_MouseOver);
@@ -56,6 +55,18 @@ public class GameRun : MonoBehaviour
         MessageLogic.event_Desk += new Event_Desk(MessageLogic_event_Desk);
         MessageLogic.event_DeskPlayerChangeInfo += new Event_Player_Change(MessageLogic_event_DeskPlayerChangeInfo);
         MessageLogic.event_ChangeDeskColor += new Event_ChangeDeskColor(MessageLogic_event_ChangeDeskColor);
+    }
+
+    void OnDestroy()
+    {
+        Pk.paiClick -= new paiEvent(pk_Mouse_Click);
+        Pk.paiMouseIn -= new paiEvent(pk_MouseIn);
+        Pk.paiMouseOut -= new paiEvent(pk_MouseOver);
+
+        MessageLogic.event_DecodeMsg_2_11 -= new Event_DecodeMsg_2_11(MessageLogic_event_DecodeMsg_2_11);
+        MessageLogic.event_Desk -= new Event_Desk(MessageLogic_event_Desk);
+        MessageLogic.event_DeskPlayerChangeInfo -= new Event_Player_Change(MessageLogic_event_DeskPlayerChangeInfo);
+        MessageLogic.event_ChangeDeskColor -= new Event_ChangeDeskColor(MessageLogic_event_ChangeDeskColor);
     }
 
     void MessageLogic_event_DecodeMsg_2_11(int ret, int opt, CurrRoomInfo roomInfo, string desc)

@@ -26,9 +26,14 @@ public class Now_Teach : MonoBehaviour
 		{
 			teach = this;
 		}
-		// The handler is added on every Start and never removed.
+		// The handler is added on every Start and removed in OnDestroy.
 		MessageLogic.event_LoginGame += new Event_LoginGame(MessageLogic_event_LoginGame);
         Hide();
+	}
+
+	void OnDestroy()
+	{
+		MessageLogic.event_LoginGame -= new Event_LoginGame(MessageLogic_event_LoginGame);
 	}
 
     void MessageLogic_event_LoginGame(int ret, Player p)

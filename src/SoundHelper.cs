@@ -55,6 +55,10 @@ public class SoundHelper :MonoBehaviour
         }
         MessageLogic.event_SetSound += new Event_SetSound(MessageLogic_event_SetSound);
     }
+    private void OnDestroy()
+    {
+        MessageLogic.event_SetSound -= new Event_SetSound(MessageLogic_event_SetSound);
+    }
     void MessageLogic_event_SetSound(int type, bool On_Off, float value)
     {
         // Type 1 sets every track except 0 and type 2 sets only track 0; any other type is

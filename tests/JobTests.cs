@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static Table;
@@ -26,6 +27,11 @@ public class JobTests
         Assert.Equal("back", music.clip.name);
         Assert.Equal(1.2f, Get<Camera>("HandCamera").orthographicSize);
         Assert.Equal(new Vector3(408, 150, 0), UIDaoJiShi.Self.jishipos);
+
+        // A destroyed table leaves no handler on the static events.
+        EngineHost.Reset();
+        Assert.All(new[] { typeof(MessageLogic), typeof(Pk) }.SelectMany(t => t.GetEvents()),
+            e => Assert.Null(e.DeclaringType.GetField(e.Name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)));
     }
 
     [Fact]
