@@ -75,8 +75,7 @@ public class DeskPai : PaiBramero
             float jiaox = Mathf.Sin(luodu * i * Mathf.PI / 180) * r;
             float jiaoz = Mathf.Cos(luodu * i * Mathf.PI / 180) * r;
             float dewx = yuandian.x + jiaox;
-            // Uses the centre's y as the z offset.
-            float dewz = yuandian.y + jiaoz;
+            float dewz = yuandian.z + jiaoz;
             Vector3 final = new Vector3(dewx, i * 0.001f, dewz);
             Vector3 paioffall = new Vector3(0, i * paioffright + 90, 0);
             tmpdic.Add(final, paioffall);

@@ -102,6 +102,8 @@ public class Pk : MonoBehaviour
 		// The big-art scale is reset on every call, because face cards and ranks above 15 enlarge
 		// it.
 		tmp_dhua.transform.localScale = new Vector3(66,81,1);
+		// The small suit icon is shown again, since ranks above 15 hide it.
+		tmp_xhua.enabled = true;
 		if(n == 0x01){//方块
 	        tmp_xhua.spriteName = "xfang";
 			// The "_2" suffix picks the other rank-sprite set, used for diamonds and hearts.
@@ -144,8 +146,7 @@ public class Pk : MonoBehaviour
 				tmp_paival.spriteName = "1" + s_h;
 		}
 		else{
-			// Ranks 16 and 17 have no small suit icon and use taller rank art. The small icon is
-			// switched off here and is never switched back on in this method.
+			// Ranks 16 and 17 have no small suit icon and use taller rank art.
 			if(Paival == 16){
 				tmp_paival.spriteName = "14";
 			}else if(Paival == 17){

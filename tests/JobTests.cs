@@ -152,6 +152,11 @@ public class JobTests
             Assert.Equal("(back)", TableScreen.Card(Get<Pk>("GameRun/seat" + seat + "/deskcard#12")));
         }
         Assert.DoesNotContain(Enumerable.Range(0, 52), i => Go("GameRun/pile0/deskcard#" + i).activeInHierarchy);
+
+        Assert.Equal(new Vector3(0, 0, 4), Get<DeskPai>("GameRun").Paidui(52, 1, new Vector3(0, 2, 3)).Keys.First());
+        mine[0].RealVal = 16;
+        mine[0].RealVal = Cards("AS")[0];
+        Assert.True(mine[0].tmp_xhua.enabled);
     }
 
     [Fact]
