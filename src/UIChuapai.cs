@@ -300,8 +300,8 @@ public class UIChuapai : MonoBehaviour {
                 tdbutt_click();
                 break;
             case 5:
-                // IsZd_pai records which 5-card row was filled last; the row that got 5 cards most
-                // recently is not the one filled automatically.
+                // IsZd_pai tells which 5-card row is still empty: filling a row points it at the
+                // other one, cancelling a row points it at that row.
                 if (IsZd_pai)
                 {
                     zdbutt_click();
@@ -353,6 +353,7 @@ public class UIChuapai : MonoBehaviour {
         UIbuttopt.Self.Losepaid(PaiCheckType.ZD_check);
         butt[1].gameObject.SetActiveRecursively(true);
         butt[4].gameObject.SetActiveRecursively(false);
+        IsZd_pai = true;
     }
     /// <summary>
     /// 中道牌型验证
@@ -467,6 +468,7 @@ public class UIChuapai : MonoBehaviour {
         UIbuttopt.Self.Losepaid(PaiCheckType.WD_check);
         butt[2].gameObject.SetActiveRecursively(true);
         butt[5].gameObject.SetActiveRecursively(false);
+        IsZd_pai = false;
     }
     /// <summary>
     /// 尾道牌型验证

@@ -185,6 +185,14 @@ public class RuleTests
         Assert.False(Place("10H 10D 5C 4D 3H", "zd"));
         Assert.True(Place("AS KS 5C", "td"));
         Assert.Equal(0, Handspai.Self.Mypai.Count(c => c.PaiCheck == PaiCheckType.ZD_check));
+        Go("UIChuapai").SendMessage("No_losepai");
+
+        Assert.True(Place("7C 7H 7D 4D 3H", "zd"));
+        Assert.True(Place("AS KS QS JS 9S", "wd"));
+        Go("UIChuapai").SendMessage("No_wdbutt_click");
+        Go("UIChuapai").SendMessage("No_tdbutt_click");
+        Assert.True(Place("10H 10D 5C", "td"));
+        Assert.Equal(5, Handspai.Self.Mypai.Count(c => c.PaiCheck == PaiCheckType.WD_check));
     }
 
     [Fact]
