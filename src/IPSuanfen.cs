@@ -154,7 +154,15 @@ public class IPSuanfen : MonoBehaviour
             }
             else if (tmp.win == (byte)PlayerType.Loser_oth_2)
             {
-                Playcoin(defen[tmp.playindex], 0, tmp.coin, "-", 0.3f);
+                // As for a winner, zero coins show "0" with no counting animation.
+                if (tmp.coin > 0)
+                {
+                    Playcoin(defen[tmp.playindex], 0, tmp.coin, "-", 0.3f);
+                }
+                else
+                {
+                    defen[tmp.playindex].text = "0";
+                }
                 defen[tmp.playindex].bColor = PaiBramero.Lfcol;
                 defen[tmp.playindex].eColor = PaiBramero.Lbcol;
                 // Losers' coin amounts arrive positive and are subtracted from the total.

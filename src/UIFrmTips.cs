@@ -48,8 +48,9 @@ public class UIFrmTips : MonoBehaviour {
         {
             lbTip.text = GameString.cnString.gametip_exitDesk;
         }
-		// A time of 0 or less keeps the tip up until HideTip is called; earlier hide timers are
-		// not cancelled and may close a newer tip.
+		// A time of 0 or less keeps the tip up until HideTip is called; an earlier tip's hide timer
+		// is cancelled so that it cannot close this one.
+		StopAllCoroutines();
 		if(time > 0)
 			StartCoroutine(Hide(time));
 	}
