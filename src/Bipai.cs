@@ -160,7 +160,7 @@ public class Bipai : PaiBramero
     IEnumerator totaani()
     {
         yield return new WaitForSeconds(1.0f);     
-        UIchupOk.solf.Hide();
+        UIchupOk.Self.Hide();
         SoundHelper.Self.PlaySound("bipai", SoundType.deskSound);
         SoundHelper.Self.SetSmoothSound(SoundType.deskSound, 0f, 80);
         yield return new WaitForSeconds(1.5f);   

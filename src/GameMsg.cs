@@ -259,7 +259,7 @@ public class GameMsg : MonoBehaviour
     private void DealMsg_4_12(MessageDate msg)
     {
         int Playercaifu = msg.ReadInt32();
-        UIfanjiandj.solf.Showcaifu(Playercaifu);
+        UIfanjiandj.Self.Showcaifu(Playercaifu);
     }
 
     /// <summary>

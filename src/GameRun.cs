@@ -105,7 +105,7 @@ public class GameRun : MonoBehaviour
                 GameMsg.Self.SendMsg_4_1(true);
                 break;
             case 3:
-                UIfanjiandj.solf.Hide();
+                UIfanjiandj.Self.Hide();
                 break;
             case 4:
 
@@ -143,7 +143,7 @@ public class GameRun : MonoBehaviour
         switch (type)
         {
             case 20:
-                UIfanjiandj.solf.Showfanjdj(Desk.BaseRate);
+                UIfanjiandj.Self.Showfanjdj(Desk.BaseRate);
                 break;
             case 21:
                 // Seat 0 is never hidden on a leave event.
@@ -207,8 +207,8 @@ public class GameRun : MonoBehaviour
         UIbipai.Self.init();
         UIbipai.Self.Hide_jifen();
         Bipai.Self.Init();
-        UIfanjiandj.solf.Hide_caifubelv();
-        UIchupOk.solf.Hide();
+        UIfanjiandj.Self.Hide_caifubelv();
+        UIchupOk.Self.Hide();
     }
 
     
@@ -270,7 +270,7 @@ public class GameRun : MonoBehaviour
                 UIChuapai.Self.Hide();
             }
             SoundHelper.Self.PlaySound("fapai", SoundType.majiangSound);
-            UIchupOk.solf.Showplayok(playindex);
+            UIchupOk.Self.Showplayok(playindex);
             playerHandpai.PlayChupai(playindex);
         }
     }

@@ -380,7 +380,7 @@ public class Handspai : PaiBramero
         {
 
             Show3dpai(playindex);
-            UIchupOk.solf.Showplayok(playindex);
+            UIchupOk.Self.Showplayok(playindex);
         }
     }
 

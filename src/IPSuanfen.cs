@@ -213,7 +213,7 @@ public class IPSuanfen : MonoBehaviour
         Hide();
         //清空牌显示
         Bipai.Self.Init();
-        UIfanjiandj.solf.Hide_caifubelv();
+        UIfanjiandj.Self.Hide_caifubelv();
         if (!GameRun.Self.TeachState)
         {
             if (Desk.IsInDesk())

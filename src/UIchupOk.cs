@@ -8,7 +8,7 @@ public class UIchupOk : MonoBehaviour
 {
 	public Transform[] Allok;
     private static UIchupOk uichupok = null;
-    public static UIchupOk solf
+    public static UIchupOk Self
     {
         get
         {

@@ -10,7 +10,7 @@ public class UIfanjiandj : MonoBehaviour
 	public Transform fanjiandj;
     public Transform caifubl;
     private static UIfanjiandj uifanjidj=null;
-    public static UIfanjiandj solf
+    public static UIfanjiandj Self
     {
         get
         {
