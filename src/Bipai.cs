@@ -7,7 +7,7 @@ using ClientSocket;
 /// Drives the comparison stage: players with a special hand are shown apart, the others compare
 /// section by section (head, middle, tail) and the reveal is animated.
 /// </summary>
-public class Bipai : PaiBramero
+public class Bipai : PaiParameter
 {
     public PaiZu[] Allplaypai;
     public Transform[] Chupaipos;

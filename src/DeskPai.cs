@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public class DeskPai : PaiBramero
+public class DeskPai : PaiParameter
 {
     /// <summary>
     /// deskN is 52, the number of cards in one deck.

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// Holds the thirteen card objects for each of the four seats and lays out, sorts and animates
 /// them; seat 0 is always the local player.
 /// </summary>
-public class Handspai : PaiBramero
+public class Handspai : PaiParameter
 {
     private static Handspai self = null;
 

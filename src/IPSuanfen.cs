@@ -16,15 +16,15 @@ public class IPSuanfen : MonoBehaviour
     }
 
     private List<SuanFSJ> alldefen;
-    private UILabel[] dians = new UILabel[PaiBramero.cnPlayerNum];
-    private UILabel[] defen = new UILabel[PaiBramero.cnPlayerNum];
-    private UILabel[] nick = new UILabel[PaiBramero.cnPlayerNum];
-    private Transform[] heji = new Transform[PaiBramero.cnPlayerNum];
+    private UILabel[] dians = new UILabel[PaiParameter.cnPlayerNum];
+    private UILabel[] defen = new UILabel[PaiParameter.cnPlayerNum];
+    private UILabel[] nick = new UILabel[PaiParameter.cnPlayerNum];
+    private Transform[] heji = new Transform[PaiParameter.cnPlayerNum];
     /// <summary>
     /// Running coin total per seat across rounds; it is only cleared by playcoininit.
     /// </summary>
-    private long[] playallcoin = new long[PaiBramero.cnPlayerNum];
-    private Transform[] play = new Transform[PaiBramero.cnPlayerNum];
+    private long[] playallcoin = new long[PaiParameter.cnPlayerNum];
+    private Transform[] play = new Transform[PaiParameter.cnPlayerNum];
     public bool needSend4_100 = false;
 
     // Use this for initialization
@@ -37,7 +37,7 @@ public class IPSuanfen : MonoBehaviour
 
         string PlayName = "play_";
 
-        for (int i = 0; i < PaiBramero.cnPlayerNum; i++)
+        for (int i = 0; i < PaiParameter.cnPlayerNum; i++)
         {
             play[i] = transform.FindChild(PlayName + i.ToString());
             Transform tran = play[i].FindChild("mianban");
@@ -60,7 +60,7 @@ public class IPSuanfen : MonoBehaviour
         {
             lab.text = string.Empty;
         }
-        for (int i = 0; i < PaiBramero.cnPlayerNum; i++)
+        for (int i = 0; i < PaiParameter.cnPlayerNum; i++)
 		{
             // Assumes Desk.Players has at least cnPlayerNum entries and that Start has already
             // found every label.
@@ -74,7 +74,7 @@ public class IPSuanfen : MonoBehaviour
 
     public void playcoininit()
     {
-        for (int i = 0; i < PaiBramero.cnPlayerNum; i++)
+        for (int i = 0; i < PaiParameter.cnPlayerNum; i++)
         {
             playallcoin[i] = 0;
         }
@@ -115,21 +115,21 @@ public class IPSuanfen : MonoBehaviour
             // other value shows 0.
             if (tmp.win == 3)
             {
-                dians[tmp.playindex].bColor = PaiBramero.Wfcol;
-                dians[tmp.playindex].eColor = PaiBramero.Wbcol;
+                dians[tmp.playindex].bColor = PaiParameter.Wfcol;
+                dians[tmp.playindex].eColor = PaiParameter.Wbcol;
                 Playcoin(dians[tmp.playindex], 0, tmp.defen, "+",0.3f);
             }
             else if (tmp.win == (byte)PlayerType.Loser_oth_2)
             {
                 Playcoin(dians[tmp.playindex], 0, tmp.defen, "-", 0.3f);
-                dians[tmp.playindex].bColor = PaiBramero.Lfcol;
-                dians[tmp.playindex].eColor = PaiBramero.Lbcol;
+                dians[tmp.playindex].bColor = PaiParameter.Lfcol;
+                dians[tmp.playindex].eColor = PaiParameter.Lbcol;
             }
             else
             {
                 dians[tmp.playindex].text = "0";
-                dians[tmp.playindex].bColor = PaiBramero.Wfcol;
-                dians[tmp.playindex].eColor = PaiBramero.Wbcol;
+                dians[tmp.playindex].bColor = PaiParameter.Wfcol;
+                dians[tmp.playindex].eColor = PaiParameter.Wbcol;
             }
         }
 
@@ -139,8 +139,8 @@ public class IPSuanfen : MonoBehaviour
         {
             if (tmp.win == 3)
             {
-                defen[tmp.playindex].bColor = PaiBramero.Wfcol;
-                defen[tmp.playindex].eColor = PaiBramero.Wbcol;
+                defen[tmp.playindex].bColor = PaiParameter.Wfcol;
+                defen[tmp.playindex].eColor = PaiParameter.Wbcol;
                 // A winner with zero coins shows "0" with no counting animation.
                 if (tmp.coin > 0)
                 {
@@ -163,23 +163,23 @@ public class IPSuanfen : MonoBehaviour
                 {
                     defen[tmp.playindex].text = "0";
                 }
-                defen[tmp.playindex].bColor = PaiBramero.Lfcol;
-                defen[tmp.playindex].eColor = PaiBramero.Lbcol;
+                defen[tmp.playindex].bColor = PaiParameter.Lfcol;
+                defen[tmp.playindex].eColor = PaiParameter.Lbcol;
                 // Losers' coin amounts arrive positive and are subtracted from the total.
                 playallcoin[tmp.playindex] -= tmp.coin;
             }
             else
             {
                 defen[tmp.playindex].text = "0";
-                defen[tmp.playindex].bColor = PaiBramero.Wfcol;
-                defen[tmp.playindex].eColor = PaiBramero.Wbcol;
+                defen[tmp.playindex].bColor = PaiParameter.Wfcol;
+                defen[tmp.playindex].eColor = PaiParameter.Wbcol;
             }
             // Played once per entry, so four sounds in the same frame.
             SoundHelper.Self.PlaySound("addcoin", SoundType.uiSound);
         }
 
         yield return new WaitForSeconds(0.5f);
-        for (int i = 0; i < PaiBramero.cnPlayerNum; i++)
+        for (int i = 0; i < PaiParameter.cnPlayerNum; i++)
         {
 
             heji[i].gameObject.SetActiveRecursively(true);
@@ -195,14 +195,14 @@ public class IPSuanfen : MonoBehaviour
                 {
                     lab.text = "+" + playallcoin[i].ToString();
                 }
-                lab.bColor = PaiBramero.Wfcol;
-                lab.eColor = PaiBramero.Wbcol;
+                lab.bColor = PaiParameter.Wfcol;
+                lab.eColor = PaiParameter.Wbcol;
             }
             else
             {
                 lab.text = playallcoin[i].ToString();
-                lab.bColor = PaiBramero.Lfcol;
-                lab.eColor = PaiBramero.Lbcol;
+                lab.bColor = PaiParameter.Lfcol;
+                lab.eColor = PaiParameter.Lbcol;
             }
         }
 

@@ -8,22 +8,22 @@ using System.Collections.Generic;
 public class UIUserInfo : MonoBehaviour
 {
     UIAtlas logoAtlas;
-    UILabel[] userNames=new UILabel[PaiBramero.cnPlayerNum];
-    UILabel[] coin = new UILabel[PaiBramero.cnPlayerNum];
-    UISprite[] backImg = new UISprite[PaiBramero.cnPlayerNum];
+    UILabel[] userNames=new UILabel[PaiParameter.cnPlayerNum];
+    UILabel[] coin = new UILabel[PaiParameter.cnPlayerNum];
+    UISprite[] backImg = new UISprite[PaiParameter.cnPlayerNum];
     /// <summary>
     /// The collider being enabled marks an occupied seat, and sm_click_user reads it for that.
     /// </summary>
-    Collider[] enableCollider = new Collider[PaiBramero.cnPlayerNum];
+    Collider[] enableCollider = new Collider[PaiParameter.cnPlayerNum];
     //-----------------
-    UILabel[] uInfo_Name = new UILabel[PaiBramero.cnPlayerNum];
-    UILabel[] uInfo_Coin = new UILabel[PaiBramero.cnPlayerNum];
-    UILabel[] uInfo_Quan = new UILabel[PaiBramero.cnPlayerNum];
-    UISprite[] uInfo_Head = new UISprite[PaiBramero.cnPlayerNum];
-    UISprite[] uInfo_Viplv = new UISprite[PaiBramero.cnPlayerNum];
-    UILabel[] uInfo_id = new UILabel[PaiBramero.cnPlayerNum];
-    List<UISprite>[] uInfo_Icon = new List<UISprite>[PaiBramero.cnPlayerNum];
-    Transform[] frm = new Transform[PaiBramero.cnPlayerNum];
+    UILabel[] uInfo_Name = new UILabel[PaiParameter.cnPlayerNum];
+    UILabel[] uInfo_Coin = new UILabel[PaiParameter.cnPlayerNum];
+    UILabel[] uInfo_Quan = new UILabel[PaiParameter.cnPlayerNum];
+    UISprite[] uInfo_Head = new UISprite[PaiParameter.cnPlayerNum];
+    UISprite[] uInfo_Viplv = new UISprite[PaiParameter.cnPlayerNum];
+    UILabel[] uInfo_id = new UILabel[PaiParameter.cnPlayerNum];
+    List<UISprite>[] uInfo_Icon = new List<UISprite>[PaiParameter.cnPlayerNum];
+    Transform[] frm = new Transform[PaiParameter.cnPlayerNum];
     private static UIUserInfo self = null;
     public static UIUserInfo Self { get { return self; } }    
     void Start()
@@ -38,7 +38,7 @@ public class UIUserInfo : MonoBehaviour
         Transform user;
         // Scene children must be named user0..userN and frm0..frmN, and FindChild throws if one is
         // missing.
-        for (int i = 0; i < PaiBramero.cnPlayerNum; i++)
+        for (int i = 0; i < PaiParameter.cnPlayerNum; i++)
         {
             user = transform.FindChild("user" + i);
             userNames[i] = user.FindChild("name").GetComponent<UILabel>();
@@ -52,7 +52,7 @@ public class UIUserInfo : MonoBehaviour
         }
 
         //---------------------------
-        for (byte i = 0; i < PaiBramero.cnPlayerNum; i++)
+        for (byte i = 0; i < PaiParameter.cnPlayerNum; i++)
         {
             frm[i] = transform.FindChild("frm"+i);
             uInfo_id[i] = frm[i].FindChild("lbid").GetComponent<UILabel>();
@@ -81,7 +81,7 @@ public class UIUserInfo : MonoBehaviour
     }
     public void Init()
     {
-        for (int i = 0; i < PaiBramero.cnPlayerNum; i++)
+        for (int i = 0; i < PaiParameter.cnPlayerNum; i++)
         {
 
         }
@@ -175,7 +175,7 @@ public class UIUserInfo : MonoBehaviour
     }
     public void Hide_playfrm()
     {
-        for (byte i = 0; i < PaiBramero.cnPlayerNum; i++)
+        for (byte i = 0; i < PaiParameter.cnPlayerNum; i++)
         {
             HideFrm(i);
         }
@@ -187,14 +187,14 @@ public class UIUserInfo : MonoBehaviour
         // frame together.
         if (frm[0].gameObject.active)
         {
-            for (byte i = 0; i < PaiBramero.cnPlayerNum; i++)
+            for (byte i = 0; i < PaiParameter.cnPlayerNum; i++)
             {
                 HideFrm(i);
             }
         }
         else 
         {
-            for (byte i = 0; i < PaiBramero.cnPlayerNum; i++)
+            for (byte i = 0; i < PaiParameter.cnPlayerNum; i++)
             {
                 // Only seats showing a player get a frame.
                 if (enableCollider[i].enabled) 

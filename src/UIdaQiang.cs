@@ -7,17 +7,17 @@ using System.Collections.Generic;
 /// </summary>
 public class UIdaQiang : MonoBehaviour {
 
-	public Transform[] fanpao = new Transform[PaiBramero.cnPlayerNum];
-	public Transform[] miaozj=new Transform[PaiBramero.cnPlayerNum];
-	public Transform[] dank=new Transform[PaiBramero.cnPlayerNum];
+	public Transform[] fanpao = new Transform[PaiParameter.cnPlayerNum];
+	public Transform[] miaozj=new Transform[PaiParameter.cnPlayerNum];
+	public Transform[] dank=new Transform[PaiParameter.cnPlayerNum];
     public Transform quanleda;
     public Transform[] defen;
 	/// <summary>
 	/// Each seat owns three hole markers (dank_0..2) and three bursts (ex_0..2), found by name in
 	/// Start; a missing child throws there.
 	/// </summary>
-	List<Transform>[] play_dank=new List<Transform>[PaiBramero.cnPlayerNum];
-    List<ParticleSystem>[] baoz = new List<ParticleSystem>[PaiBramero.cnPlayerNum];
+	List<Transform>[] play_dank=new List<Transform>[PaiParameter.cnPlayerNum];
+    List<ParticleSystem>[] baoz = new List<ParticleSystem>[PaiParameter.cnPlayerNum];
 
     public List<Daqiang> playdq;
     private Color32 Lfcol = new Color32(0, 169, 255, 255);
@@ -40,7 +40,7 @@ public class UIdaQiang : MonoBehaviour {
 		
 		string str = "dank_";
 		string str2 = "ex_";
-        for (int i = 0; i < PaiBramero.cnPlayerNum; i++)
+        for (int i = 0; i < PaiParameter.cnPlayerNum; i++)
         {
             play_dank[i] = new List<Transform>();
             baoz[i] = new List<ParticleSystem>();

@@ -9,7 +9,7 @@ public class UiShowSpe : MonoBehaviour {
 	public Transform[] players;
     public GameObject paipre;
     Vector3[] PaiPos = new Vector3[13];
-    List<Pk>[] SepcTypeShow = new List<Pk>[PaiBramero.cnPlayerNum];
+    List<Pk>[] SepcTypeShow = new List<Pk>[PaiParameter.cnPlayerNum];
     private static UiShowSpe self = null;
     public static UiShowSpe Self
     {
@@ -24,7 +24,7 @@ public class UiShowSpe : MonoBehaviour {
         {
             self = this;
         }
-        for (int kk = 0; kk < PaiBramero.cnPlayerNum; kk++)
+        for (int kk = 0; kk < PaiParameter.cnPlayerNum; kk++)
         {
             SepcTypeShow[kk] = new List<Pk>();
             for (byte i = 0; i < 13; i++)
@@ -67,7 +67,7 @@ public class UiShowSpe : MonoBehaviour {
                 this.PaiPos[r] = new Vector3(0f, (float)(r * JIANXIJU), ((float)((r - a) * OFF)));
             }
         }
-        for (int t = 0; t < PaiBramero.cnPlayerNum; t++)
+        for (int t = 0; t < PaiParameter.cnPlayerNum; t++)
         {
             for (int r = 0; r < PaiNum; r++)
             {

@@ -18,7 +18,7 @@ public class uitypetishi : MonoBehaviour {
        
        // Each seat needs children play<i>/form/play2/paitype; if one is missing, GetComponent is
        // called on null and throws.
-       for (int i = 0; i < PaiBramero.cnPlayerNum; i++)
+       for (int i = 0; i < PaiParameter.cnPlayerNum; i++)
        {
            Transform playtran = transform.FindChild(playstr + i.ToString()).GetComponent<Transform>();
            typetran[i] = playtran.FindChild("form").GetComponent<Transform>();
@@ -232,11 +232,11 @@ public class uitypetishi : MonoBehaviour {
         introduce.enabled = true;
     }
 
-    private Transform[] typetran = new Transform[PaiBramero.cnPlayerNum];
+    private Transform[] typetran = new Transform[PaiParameter.cnPlayerNum];
 
-    private Transform[] speeff = new Transform[PaiBramero.cnPlayerNum];
+    private Transform[] speeff = new Transform[PaiParameter.cnPlayerNum];
 
-    private UILabel[] type = new UILabel[PaiBramero.cnPlayerNum];
+    private UILabel[] type = new UILabel[PaiParameter.cnPlayerNum];
 
     /// <summary>
     /// Assigned in Start, so Self is null until the first instance has started.

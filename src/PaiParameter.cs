@@ -2,7 +2,7 @@ using UnityEngine;
 
 using ClientSocket;
 
-public class PaiBramero : MonoBehaviour
+public class PaiParameter : MonoBehaviour
 {
     public Transform[] KeyPoint;
     /// <summary>
