@@ -174,7 +174,7 @@ public class Bipai : PaiParameter
             {
                 if (tmp.playindex == 0)
                 {
-                    Handspai.Self.SettlePther(tmp.playindex);
+                    Handspai.Self.SettleOther(tmp.playindex);
                 }else{
                     Allplaypai[tmp.playindex].ShowSpecType();
                     Transform paizutran = transform.FindChild("play" + tmp.playindex.ToString()).GetComponent<Transform>();
@@ -303,16 +303,16 @@ public class Bipai : PaiParameter
         UIdaQiang.Self.DQani();
     }
 
-    public void SepcAnim()
+    public void SpecAnim()
     {
-        StartCoroutine(sepcanim());
+        StartCoroutine(specanim());
     }
 
     /// <summary>
     /// Reveals each special hand in the order KeepSpePaiBiPai sorted, then resets the table and
     /// starts scoring.
     /// </summary>
-    IEnumerator sepcanim()
+    IEnumerator specanim()
     {
         foreach (SpecDefen speitem in allspecdefen)
         {
@@ -326,7 +326,7 @@ public class Bipai : PaiParameter
             {
                 if (tmp.playindex == speitem.winindex)
                 {
-                    uitypetishi.Self.GeTShowTypeIndex(tmp.playindex, tmp.spectype);
+                    uitypetishi.Self.GetShowTypeIndex(tmp.playindex, tmp.spectype);
                 }
             }
 

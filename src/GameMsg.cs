@@ -430,9 +430,9 @@ public class GameMsg : MonoBehaviour
 	{
 		// Reconnect payload: player states first, then this client's cards in the same count plus
 		// Int32 form as the deal message.
-		byte playercoutn = msg.ReadByte();
+		byte playercount = msg.ReadByte();
 		List<Playsate> playstatelist = new List<Playsate>();
-		for (byte i = 0; i < playercoutn; i++)
+		for (byte i = 0; i < playercount; i++)
 		{
 			Playsate tempplaysate = new Playsate();
 			tempplaysate.playindex = Desk.GetPlayerIndexBySiteId(msg.ReadByte());

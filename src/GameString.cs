@@ -9,7 +9,7 @@ public class GameString
     {
         // Loads the XML text and deserializes it into CNString. cnString stays null until Init
         // runs, so the fields are not usable before that.
-        TextAsset dataAsset = HallResHelper.LoadTexgAsset("Chinese/gameString");
+        TextAsset dataAsset = HallResHelper.LoadTextAsset("Chinese/gameString");
         CNString pcnString = XMlDesSer.XmlDeserialize<CNString>(dataAsset.text);
         cnString = pcnString;
     }

@@ -41,7 +41,7 @@ public class GameSDK
 
 public class HallResHelper
 {
-    public static TextAsset LoadTexgAsset(string path)
+    public static TextAsset LoadTextAsset(string path)
     {
         return (TextAsset)Resources.Load(path);
     }

@@ -138,7 +138,7 @@ public class Handspai : PaiParameter
     /// <summary>
     /// 发牌
     /// </summary>
-    public void Fapai(byte playindex, Transform formtran)
+    public void Fapai(byte playindex, Transform fromtran)
     {
         // Indexes by the deal counter, so a fourteenth call for a seat without Init in between
         // reads past the end of the list.
@@ -146,7 +146,7 @@ public class Handspai : PaiParameter
         pk.Visible = true;
         pk.To3D = true;
         Transform totran = pk.transform;
-        pk.MoveTo(formtran, totran, 0.1f);
+        pk.MoveTo(fromtran, totran, 0.1f);
         // Lays out the cards only after the 0.1 s move, using the slot index from before the
         // increment below.
         StartCoroutine(SethandpaiPos(index[playindex], playindex));
@@ -327,7 +327,7 @@ public class Handspai : PaiParameter
     /// 其他人打牌时
     /// </summary>
     /// <param name="playindex">逻辑索引</param>
-    public void SettlePther(byte playindex)
+    public void SettleOther(byte playindex)
     {
         if (playindex == 0)
         {

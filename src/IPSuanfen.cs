@@ -236,16 +236,16 @@ public class IPSuanfen : MonoBehaviour
         // Cleared even in the tutorial, after every branch above.
         GameRun.Self.issuanfen = false;
     }
-    void Playcoin(UILabel lable, long num1, long num2, string Bstr,float time)
+    void Playcoin(UILabel label, long num1, long num2, string Bstr,float time)
     {
-        StartCoroutine(numberAni(lable, num1, num2, Bstr, time));
+        StartCoroutine(numberAni(label, num1, num2, Bstr, time));
     }
     /// <summary>
     /// Counts the label from num1 to num2 digit by digit, starting with the last digit. Each digit
     /// spins for time divided by the digit count, and the leading digit gets maxNumTime. Both
     /// numbers are zero-padded to the same length, e.g. 0 and 150 become "000" and "150".
     /// </summary>
-    IEnumerator numberAni(UILabel lable, long num1, long num2, string Bstr, float time)
+    IEnumerator numberAni(UILabel label, long num1, long num2, string Bstr, float time)
     {
         long beginNum = num1;
         long endNum = num2;
@@ -359,7 +359,7 @@ public class IPSuanfen : MonoBehaviour
                     }
                 }
                 long showNum = long.Parse(numStr);
-                lable.text = lable_bstr + showNum.ToString();
+                label.text = lable_bstr + showNum.ToString();
             }
             yield return 2;
         }

@@ -7,7 +7,7 @@ public class NoopPai
     public int[] zdpai = new int[5];     //中道牌
     public int[] wdpai = new int[5];     //尾道牌
 
-    public PaiType tdpaityee;     //头道牌
-    public PaiType zdpaityee;     //中道牌
-    public PaiType wdpaityee;     //尾道牌
+    public PaiType tdpaitype;     //头道牌
+    public PaiType zdpaitype;     //中道牌
+    public PaiType wdpaitype;     //尾道牌
 }

@@ -108,16 +108,16 @@ public class Now_Teach : MonoBehaviour
         float smoothval = 0;
         float bTime = Time.time;
         Vector3 begPos = panel.localPosition;
-        Vector3 minsacle = new Vector3(10f, 10f, 10f);
-        Vector3 maxsacle = new Vector3(17f, 17f, 17f);
+        Vector3 minscale = new Vector3(10f, 10f, 10f);
+        Vector3 maxscale = new Vector3(17f, 17f, 17f);
         while (val < time)
 	    {
             val = Time.time - bTime;
             smoothval = val / time;
             // Shrinks the previous page and grows the new one from scale 10 to 17 while the panel
             // slides.
-            page[lastindex].localScale = Vector3.Lerp(maxsacle, minsacle, smoothval);
-            page[index].localScale = Vector3.Lerp(minsacle, maxsacle, smoothval);     
+            page[lastindex].localScale = Vector3.Lerp(maxscale, minscale, smoothval);
+            page[index].localScale = Vector3.Lerp(minscale, maxscale, smoothval);     
 		    panel.localPosition = Vector3.Lerp(begPos,endPos,smoothval);
             yield return 2;
 	    }

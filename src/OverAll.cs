@@ -92,7 +92,7 @@ public class SpeciaPaitype
     /// </summary>
     /// <param name="rettype"></param>
     /// <returns></returns>
-    public static long PostSever(PaiType rettype)
+    public static long PostServer(PaiType rettype)
     {
         long back = 0;
         switch (rettype)

@@ -205,22 +205,22 @@ public class PaiZu : MonoBehaviour
     public PaiType Getpaitype(byte paiindex)
     {
         // Unknown indices return PAIX_SANP.
-        PaiType tmptpe = PaiType.PAIX_SANP;
+        PaiType tmptype = PaiType.PAIX_SANP;
         switch (paiindex)
         {
             case (byte)PaiZuId.TeDun_0:
-                tmptpe = tdpaitype;
+                tmptype = tdpaitype;
                 break;
             case (byte)PaiZuId.ZhongDun_1:
-                tmptpe = zdpaitype;
+                tmptype = zdpaitype;
                 break;
             case (byte)PaiZuId.WeiDun_2:
-                tmptpe = wdpaitype;
+                tmptype = wdpaitype;
                 break;
             default:
                 break;
         }
-        return tmptpe;
+        return tmptype;
     }
 
     /// <summary>
@@ -279,12 +279,12 @@ public class PaiZu : MonoBehaviour
         }
     }
 
-    public void MoveTo(byte paidindex, Transform formtran, Transform totran, float time)
+    public void MoveTo(byte paidindex, Transform fromtran, Transform totran, float time)
     {
         // Inactive objects cannot start coroutines, so the group snaps straight to the target.
         if (time > 0 && gameObject.active)
         {
-            StartCoroutine(moveTrans(paidindex, formtran, totran, time));
+            StartCoroutine(moveTrans(paidindex, fromtran, totran, time));
         }
         else
         {

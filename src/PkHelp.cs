@@ -132,21 +132,21 @@ public class PkHelp : MonoBehaviour {
 	/// </summary>
 	public PaiType Get_paitype(ref List<Pk> paizu) {
 		paiorder(ref paizu);
-		if(Is_paityte_TongHS(paizu))
+		if(Is_paitype_TongHS(paizu))
 			return PaiType.PAIX_TONGHS;
-		else if (Is_paityte_SiT(paizu))
+		else if (Is_paitype_SiT(paizu))
 			return PaiType.PAIX_SHIT;
-		else if (Is_paityte_HuL(paizu))
+		else if (Is_paitype_HuL(paizu))
 			return PaiType.PAIX_HUL;
-		else if (Is_paityte_TongH(paizu))
+		else if (Is_paitype_TongH(paizu))
 			return PaiType.PAIX_TONGH;
-		else if (Is_paityte_SunZ(paizu))
+		else if (Is_paitype_SunZ(paizu))
 			return PaiType.PAIX_SUNZ;
-		else if (Is_paityte_SanT(paizu))
+		else if (Is_paitype_SanT(paizu))
 			return PaiType.PAIX_SANT;
-		else if (Is_paityte_LiangD(paizu))
+		else if (Is_paitype_LiangD(paizu))
 			return PaiType.PAIX_LIANGD;
-		else if (Is_paityte_YiD(paizu))
+		else if (Is_paitype_YiD(paizu))
 			return PaiType.PAIX_YID;
 		else
 			return PaiType.PAIX_SANP;
@@ -225,7 +225,7 @@ public class PkHelp : MonoBehaviour {
 		paizu = paiorder;
 	}
 	
-	public bool Is_paityte_TongHS(List<Pk> paizu) 
+	public bool Is_paitype_TongHS(List<Pk> paizu) 
 	{
 		bool isit = false;
 		// Count > 3 guards the five-card checks, and a 3-card hand skips them. A 4-card hand would
@@ -246,7 +246,7 @@ public class PkHelp : MonoBehaviour {
 		return isit;
 	}
 	
-	public bool Is_paityte_SiT(List<Pk> paizu)
+	public bool Is_paitype_SiT(List<Pk> paizu)
 	{
 		bool isit = false;
 		// After sorting, four of a kind occupies indices 0 through 3.
@@ -257,7 +257,7 @@ public class PkHelp : MonoBehaviour {
 		return isit;
 	}
 	
-	public bool Is_paityte_HuL(List<Pk> paizu)
+	public bool Is_paitype_HuL(List<Pk> paizu)
 	{
 		bool isit = false;
 		if(paizu.Count > 3 && (paizu[0].Paival == paizu[1].Paival && paizu[1].Paival == paizu[2].Paival && paizu[3].Paival == paizu[4].Paival))
@@ -267,7 +267,7 @@ public class PkHelp : MonoBehaviour {
 		return isit;
 	}
 	
-	public bool Is_paityte_TongH(List<Pk> paizu)
+	public bool Is_paitype_TongH(List<Pk> paizu)
 	{
 		bool isit = false;
 		if(paizu.Count > 3 && (paizu[0].Huase == paizu[1].Huase) && (paizu[1].Huase == paizu[2].Huase) && (paizu[2].Huase == paizu[3].Huase) 
@@ -278,7 +278,7 @@ public class PkHelp : MonoBehaviour {
 		return isit;
 	}
 	
-	public bool Is_paityte_SunZ(List<Pk> paizu)
+	public bool Is_paitype_SunZ(List<Pk> paizu)
 	{
 		bool isit = false;
 		if(paizu.Count > 3)
@@ -296,7 +296,7 @@ public class PkHelp : MonoBehaviour {
 		return isit;
 	}
 	
-	public bool Is_paityte_SanT(List<Pk> paizu)
+	public bool Is_paitype_SanT(List<Pk> paizu)
 	{
 		bool isit = false;
 		// Also true for 3-card hands, which have no length guard.
@@ -307,7 +307,7 @@ public class PkHelp : MonoBehaviour {
 		return isit;
 	}
 	
-	public bool Is_paityte_LiangD(List<Pk> paizu)
+	public bool Is_paitype_LiangD(List<Pk> paizu)
 	{
 		bool isit = false;
 		if(paizu.Count > 3 && paizu[0].Paival == paizu[1].Paival && paizu[2].Paival == paizu[3].Paival)
@@ -317,7 +317,7 @@ public class PkHelp : MonoBehaviour {
 		return isit;
 	}
 	
-	public bool Is_paityte_YiD(List<Pk> paizu)
+	public bool Is_paitype_YiD(List<Pk> paizu)
 	{
 		bool isit = false;
 		if(paizu[0].Paival == paizu[1].Paival)

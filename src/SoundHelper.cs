@@ -172,13 +172,13 @@ public class SoundHelper :MonoBehaviour
     public void PlayChatSound(string name, SoundType stype, Transform parent)
     {
         // Chat clips are cached under their file path, not under a track-prefixed key.
-        string serchPath = "2_" + name;
-        string soundName = serchPath;
+        string searchPath = "2_" + name;
+        string soundName = searchPath;
         if (!otherSoundenable && stype != SoundType.backSound)
             return;
         if (!AllAudio.ContainsKey(soundName))
         {
-            Object tmpSoundObj = LoadResSound(serchPath);
+            Object tmpSoundObj = LoadResSound(searchPath);
             if (tmpSoundObj != null)
             {
                 AllAudio.Add(soundName, tmpSoundObj as AudioClip);

@@ -10,7 +10,7 @@ public class UIChuapai : MonoBehaviour {
 	/// <summary>
 	/// 头道牌型
 	/// </summary>
-	PaiType tdpaityee;
+	PaiType tdpaitype;
 	/// <summary>
 	/// 特殊牌情况 只有第一轮需要取到
 	/// </summary>
@@ -18,11 +18,11 @@ public class UIChuapai : MonoBehaviour {
 	/// <summary>
 	/// 中道牌型
 	/// </summary>
-	PaiType zdpaityee;
+	PaiType zdpaitype;
 	/// <summary>
 	/// 尾道牌型
 	/// </summary>
-	PaiType wdpaityee;
+	PaiType wdpaitype;
 	
 	List<Pk> UI_tdpai = new List<Pk>();
 	List<Pk> UI_zdpai = new List<Pk>();
@@ -113,9 +113,9 @@ public class UIChuapai : MonoBehaviour {
 	/// </summary>
 	public void init(){
 		Hide_pai();
-		tdpaityee = PaiType.PAIX_NULL;
-		zdpaityee = PaiType.PAIX_NULL;
-		wdpaityee = PaiType.PAIX_NULL;
+		tdpaitype = PaiType.PAIX_NULL;
+		zdpaitype = PaiType.PAIX_NULL;
+		wdpaitype = PaiType.PAIX_NULL;
 	}
 	/// <summary>
 	/// 隐藏牌
@@ -176,7 +176,7 @@ public class UIChuapai : MonoBehaviour {
             }
             // The selected cards are marked as used in this row only after the slots are filled,
             // so autochupai sees just the cards still free.
-            UIbuttopt.Self.Paizupsaa(PaiCheckType.TD_check);
+            UIbuttopt.Self.Paizupass(PaiCheckType.TD_check);
 			butt[0].gameObject.SetActiveRecursively(false);
 			butt[3].gameObject.SetActiveRecursively(true);
             // Once two rows are filled, the remaining cards are placed in the last row
@@ -186,7 +186,7 @@ public class UIChuapai : MonoBehaviour {
 		else{
 			// The row type is reset because td_check has already written the type of the rejected
 			// cards.
-			tdpaityee = PaiType.PAIX_NULL;
+			tdpaitype = PaiType.PAIX_NULL;
 			UIbuttopt.Self.Showtis(1);
 		}
 	}
@@ -198,7 +198,7 @@ public class UIChuapai : MonoBehaviour {
         {
             pk.Visible = false;
         }
-		tdpaityee = PaiType.PAIX_NULL;
+		tdpaitype = PaiType.PAIX_NULL;
 		UIbuttopt.Self.Losepaid(PaiCheckType.TD_check);
 		butt[0].gameObject.SetActiveRecursively(true);
 		butt[3].gameObject.SetActiveRecursively(false);
@@ -212,22 +212,22 @@ public class UIChuapai : MonoBehaviour {
         bool flag = false;
         if (tmp_pai.Count == 3)
         {
-            tdpaityee = PkHelp.Self.Get_paitype(ref tmp_pai);
+            tdpaitype = PkHelp.Self.Get_paitype(ref tmp_pai);
             // Rows must get stronger from top to bottom. When the types are equal, Cont_paizu
             // decides, and 2 means the upper row is the smaller one.
-            if (zdpaityee == PaiType.PAIX_NULL && wdpaityee == PaiType.PAIX_NULL)
+            if (zdpaitype == PaiType.PAIX_NULL && wdpaitype == PaiType.PAIX_NULL)
             {
                 flag = true;
             }
-            else if (zdpaityee != PaiType.PAIX_NULL)
+            else if (zdpaitype != PaiType.PAIX_NULL)
             {
-                if ((int)tdpaityee < (int)zdpaityee)
+                if ((int)tdpaitype < (int)zdpaitype)
                 {
                     flag = true;
                 }
-                else if (tdpaityee == zdpaityee)
+                else if (tdpaitype == zdpaitype)
                 {
-                    if (PkHelp.Self.Cont_paizu(tdpaityee, tmp_pai, UI_zdpai) == 2)
+                    if (PkHelp.Self.Cont_paizu(tdpaitype, tmp_pai, UI_zdpai) == 2)
                     {
                         flag = true;
                     }
@@ -241,15 +241,15 @@ public class UIChuapai : MonoBehaviour {
                     return false;
                 }
             }
-            else if (wdpaityee != PaiType.PAIX_NULL)
+            else if (wdpaitype != PaiType.PAIX_NULL)
             {
-                if ((int)tdpaityee < (int)wdpaityee)
+                if ((int)tdpaitype < (int)wdpaitype)
                 {
                     flag = true;
                 }
-                else if (tdpaityee == wdpaityee)
+                else if (tdpaitype == wdpaitype)
                 {
-                    if (PkHelp.Self.Cont_paizu(tdpaityee, tmp_pai, UI_wdpai) == 2)
+                    if (PkHelp.Self.Cont_paizu(tdpaitype, tmp_pai, UI_wdpai) == 2)
                     {
                         flag = true;
                     }
@@ -332,14 +332,14 @@ public class UIChuapai : MonoBehaviour {
 				UI_zdpai[i].Visible = true;
 				i++;
 			}
-            UIbuttopt.Self.Paizupsaa(PaiCheckType.ZD_check);
+            UIbuttopt.Self.Paizupass(PaiCheckType.ZD_check);
 			butt[1].gameObject.SetActiveRecursively(false);
 			butt[4].gameObject.SetActiveRecursively(true);
             IsZd_pai = false;
 			autochupai();
 		}
 		else{
-			zdpaityee = PaiType.PAIX_NULL;
+			zdpaitype = PaiType.PAIX_NULL;
 			UIbuttopt.Self.Showtis(1);
 		}
 	}
@@ -349,7 +349,7 @@ public class UIChuapai : MonoBehaviour {
         {
             pk.Visible = false;
         }
-        zdpaityee = PaiType.PAIX_NULL;
+        zdpaitype = PaiType.PAIX_NULL;
         UIbuttopt.Self.Losepaid(PaiCheckType.ZD_check);
         butt[1].gameObject.SetActiveRecursively(true);
         butt[4].gameObject.SetActiveRecursively(false);
@@ -363,25 +363,25 @@ public class UIChuapai : MonoBehaviour {
     {
         bool flag = false;
 		if(tmp_pai.Count == 5){
-			zdpaityee = PkHelp.Self.Get_paitype(ref tmp_pai);
-			if(tdpaityee == PaiType.PAIX_NULL && wdpaityee == PaiType.PAIX_NULL){
+			zdpaitype = PkHelp.Self.Get_paitype(ref tmp_pai);
+			if(tdpaitype == PaiType.PAIX_NULL && wdpaitype == PaiType.PAIX_NULL){
 				flag = true;
 			}
 			else{
-				if(tdpaityee != PaiType.PAIX_NULL && wdpaityee != PaiType.PAIX_NULL){
+				if(tdpaitype != PaiType.PAIX_NULL && wdpaitype != PaiType.PAIX_NULL){
 					//头道不为空 并且尾道不为空
-					if((int)tdpaityee <= (int)zdpaityee && (int)zdpaityee <= (int)wdpaityee){
+					if((int)tdpaitype <= (int)zdpaitype && (int)zdpaitype <= (int)wdpaitype){
 						flag = true;
-						if(tdpaityee == zdpaityee){
-							if(PkHelp.Self.Cont_paizu(zdpaityee,UI_tdpai,tmp_pai) == 2){
+						if(tdpaitype == zdpaitype){
+							if(PkHelp.Self.Cont_paizu(zdpaitype,UI_tdpai,tmp_pai) == 2){
 								flag = true;
 							}
 							else{
 								return false;
 							}
 						}
-						if(zdpaityee == wdpaityee){
-							if(PkHelp.Self.Cont_paizu(zdpaityee,tmp_pai,UI_wdpai) != 3){
+						if(zdpaitype == wdpaitype){
+							if(PkHelp.Self.Cont_paizu(zdpaitype,tmp_pai,UI_wdpai) != 3){
 								flag = true;
 							}
 							else{
@@ -394,12 +394,12 @@ public class UIChuapai : MonoBehaviour {
 						return false;
 					}
 				}
-				else if (tdpaityee != PaiType.PAIX_NULL){
-					if((int)tdpaityee < (int)zdpaityee){
+				else if (tdpaitype != PaiType.PAIX_NULL){
+					if((int)tdpaitype < (int)zdpaitype){
 						flag = true;
 					}
-					else if(tdpaityee == zdpaityee){
-						if(PkHelp.Self.Cont_paizu(zdpaityee,UI_tdpai,tmp_pai) == 2){
+					else if(tdpaitype == zdpaitype){
+						if(PkHelp.Self.Cont_paizu(zdpaitype,UI_tdpai,tmp_pai) == 2){
 							flag = true;
 						}
 						else{
@@ -410,12 +410,12 @@ public class UIChuapai : MonoBehaviour {
 						return false;
 					}
 				}
-				else if(wdpaityee != PaiType.PAIX_NULL){
-					if((int)zdpaityee < (int)wdpaityee){
+				else if(wdpaitype != PaiType.PAIX_NULL){
+					if((int)zdpaitype < (int)wdpaitype){
 						flag = true;
 					}
-					else if(zdpaityee == wdpaityee){
-						if(PkHelp.Self.Cont_paizu(zdpaityee,tmp_pai,UI_wdpai) != 3){
+					else if(zdpaitype == wdpaitype){
+						if(PkHelp.Self.Cont_paizu(zdpaitype,tmp_pai,UI_wdpai) != 3){
 							flag = true;
 						}
 						else{
@@ -447,14 +447,14 @@ public class UIChuapai : MonoBehaviour {
 				UI_wdpai[i].Visible = true;
 				i++;
 			}
-            UIbuttopt.Self.Paizupsaa(PaiCheckType.WD_check);
+            UIbuttopt.Self.Paizupass(PaiCheckType.WD_check);
 			butt[2].gameObject.SetActiveRecursively(false);
 			butt[5].gameObject.SetActiveRecursively(true);
             IsZd_pai = true;
             autochupai();
 		}
 		else{
-			wdpaityee = PaiType.PAIX_NULL;
+			wdpaitype = PaiType.PAIX_NULL;
 			UIbuttopt.Self.Showtis(1);
 		}
 	}
@@ -464,7 +464,7 @@ public class UIChuapai : MonoBehaviour {
         {
             pk.Visible = false;
         }
-        wdpaityee = PaiType.PAIX_NULL;
+        wdpaitype = PaiType.PAIX_NULL;
         UIbuttopt.Self.Losepaid(PaiCheckType.WD_check);
         butt[2].gameObject.SetActiveRecursively(true);
         butt[5].gameObject.SetActiveRecursively(false);
@@ -479,22 +479,22 @@ public class UIChuapai : MonoBehaviour {
         bool flag = false;
         if (tmp_pai.Count == 5)
         {
-            wdpaityee = PkHelp.Self.Get_paitype(ref tmp_pai);
-            if (tdpaityee == PaiType.PAIX_NULL && zdpaityee == PaiType.PAIX_NULL)
+            wdpaitype = PkHelp.Self.Get_paitype(ref tmp_pai);
+            if (tdpaitype == PaiType.PAIX_NULL && zdpaitype == PaiType.PAIX_NULL)
             {
                 flag = true;
             }
-            else if (zdpaityee != PaiType.PAIX_NULL)
+            else if (zdpaitype != PaiType.PAIX_NULL)
             {
-                if ((int)zdpaityee < (int)wdpaityee)
+                if ((int)zdpaitype < (int)wdpaitype)
                 {
                     flag = true;
                 }
-                else if (zdpaityee == wdpaityee)
+                else if (zdpaitype == wdpaitype)
                 {
                     // The 5-card rows use the rule "not 3" where the top row requires "== 2", so
                     // Cont_paizu results other than 2 and 3 pass here.
-                    if (PkHelp.Self.Cont_paizu(wdpaityee, UI_zdpai, tmp_pai) != 3)
+                    if (PkHelp.Self.Cont_paizu(wdpaitype, UI_zdpai, tmp_pai) != 3)
                     {
                         flag = true;
                     }
@@ -508,15 +508,15 @@ public class UIChuapai : MonoBehaviour {
                     return false;
                 }
             }
-            else if (tdpaityee != PaiType.PAIX_NULL)
+            else if (tdpaitype != PaiType.PAIX_NULL)
             {
-                if ((int)tdpaityee < (int)wdpaityee)
+                if ((int)tdpaitype < (int)wdpaitype)
                 {
                     flag = true;
                 }
-                else if (tdpaityee == wdpaityee)
+                else if (tdpaitype == wdpaitype)
                 {
-                    if (PkHelp.Self.Cont_paizu(wdpaityee, UI_tdpai, tmp_pai) == 2)
+                    if (PkHelp.Self.Cont_paizu(wdpaitype, UI_tdpai, tmp_pai) == 2)
                     {
                         flag = true;
                     }
@@ -545,9 +545,9 @@ public class UIChuapai : MonoBehaviour {
         Handspai.Self.currlunspec = false;
 		// The hand is submitted only when all three rows have a type; the special type is sent as
 		// 0.
-		if(tdpaityee != PaiType.PAIX_NULL && zdpaityee != PaiType.PAIX_NULL && wdpaityee != PaiType.PAIX_NULL){
+		if(tdpaitype != PaiType.PAIX_NULL && zdpaitype != PaiType.PAIX_NULL && wdpaitype != PaiType.PAIX_NULL){
 			//可以发送请求
-            GameMsg.Self.SendMsg_4_21(0, tdpaityee, UI_tdpai, zdpaityee, UI_zdpai, wdpaityee, UI_wdpai);
+            GameMsg.Self.SendMsg_4_21(0, tdpaitype, UI_tdpai, zdpaitype, UI_zdpai, wdpaitype, UI_wdpai);
 
 		}
 		else
@@ -572,7 +572,7 @@ public class UIChuapai : MonoBehaviour {
     {
         No_losepai();
         PaiType specpaitype = SpeciaPaitype.GetSpecPaitype(Specpaitype);
-        long spectype = SpeciaPaitype.PostSever(specpaitype);
+        long spectype = SpeciaPaitype.PostServer(specpaitype);
         List<Pk> Spectypepais = HandpaiFX.Self.be_spec_pai;
         Handspai.Self.currlunspec = true;
        // The 13 special-hand cards go into the rows in order: 0-2 to the top, 3-7 to the middle

@@ -58,16 +58,16 @@ public class UIDaoJiShi : MonoBehaviour {
     {
         zi.transform.localScale = new Vector3(30, 30, 0);
         float begTime = Time.time;
-        float delteTime = 0;
+        float deltaTime = 0;
         float smoothval = 0;
         int lastTime = 0;
-        while (delteTime < time && flaAni)
+        while (deltaTime < time && flaAni)
         {
-            delteTime = Time.time - begTime;
-            smoothval = 1 - delteTime / ExpAniTime;
+            deltaTime = Time.time - begTime;
+            smoothval = 1 - deltaTime / ExpAniTime;
             // Adding 1 before truncating shows the whole seconds left rounded up: 9.3 seconds left
             // shows 10, and the display ends at 1 rather than 0.
-            int leftTime = (int)(ExpAniTime - delteTime + 1);
+            int leftTime = (int)(ExpAniTime - deltaTime + 1);
             if (!transform.active)
             {
                 break;

@@ -14,7 +14,7 @@ public class UIbipai : MonoBehaviour
     /// Log rows exist only for players 1 to 3, and index k holds player k+1, so methods taking
     /// playindex subtract one.
     /// </summary>
-    List<Transform>[] AllpalyJf =new List<Transform>[3];
+    List<Transform>[] AllplayJf =new List<Transform>[3];
     /// <summary>
     /// A per-player cursor into the three log slots, moved forward each time ShowPlaywin shows a
     /// result.
@@ -44,11 +44,11 @@ public class UIbipai : MonoBehaviour
         // Children are found as play_1..play_3, each holding pai_0..pai_2.
         for (int i = 1; i < 4; i++)
         {
-            AllpalyJf[i - 1] = new List<Transform>();
+            AllplayJf[i - 1] = new List<Transform>();
             tJfdfen = jfdfen.FindChild(key1 + i);
             for (int j = 0; j < 3; j++)
             {
-                AllpalyJf[i - 1].Add(tJfdfen.FindChild(key2 + j));
+                AllplayJf[i - 1].Add(tJfdfen.FindChild(key2 + j));
             }
         }
         init();
@@ -68,7 +68,7 @@ public class UIbipai : MonoBehaviour
 
     public void Hide_jifen()
     {
-        foreach (var item in AllpalyJf)
+        foreach (var item in AllplayJf)
         {
             foreach (var i in item)
             {
@@ -208,8 +208,8 @@ public class UIbipai : MonoBehaviour
         UILabel label1 = Allwin[playindex].FindChild("win").GetComponent<UILabel>();
         // playindex must be 1 to 3, because player 0 has no log row, and the cursor must be below
         // 3.
-        UISlicedSprite backsp2 = AllpalyJf[playindex - 1][pai_index[playindex - 1]].FindChild("back").GetComponent<UISlicedSprite>();
-        UILabel label2 = AllpalyJf[playindex - 1][pai_index[playindex - 1]].FindChild("win").GetComponent<UILabel>();
+        UISlicedSprite backsp2 = AllplayJf[playindex - 1][pai_index[playindex - 1]].FindChild("back").GetComponent<UISlicedSprite>();
+        UILabel label2 = AllplayJf[playindex - 1][pai_index[playindex - 1]].FindChild("win").GetComponent<UILabel>();
         if (win == 0)
         {
             backsp.spriteName = "lose_button";
@@ -250,14 +250,14 @@ public class UIbipai : MonoBehaviour
     {
         for (int i = 0; i < 3; i++)
         {
-            AllpalyJf[i][paid_index].gameObject.SetActiveRecursively(true);
+            AllplayJf[i][paid_index].gameObject.SetActiveRecursively(true);
         }
     }
     /// <summary>
-    /// Unlike the overload above, playindex here indexes AllpalyJf directly, with no minus one.
+    /// Unlike the overload above, playindex here indexes AllplayJf directly, with no minus one.
     /// </summary>
     public void ShowJiLu(int pai_index,byte playindex)
     {
-        AllpalyJf[playindex][pai_index].gameObject.SetActiveRecursively(true);
+        AllplayJf[playindex][pai_index].gameObject.SetActiveRecursively(true);
     }
 }

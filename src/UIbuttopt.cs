@@ -50,17 +50,17 @@ public class UIbuttopt : MonoBehaviour
     {
         // Button slots 0 to 7 follow this order, from pair up to straight flush, and must match
         // the order in the butt array.
-        Seybuttevent(0, HandpaiFX.Self.IskeepYiD());
-        Seybuttevent(1, HandpaiFX.Self.IskeepLiangD());
-        Seybuttevent(2, HandpaiFX.Self.IskeepSanT());
-        Seybuttevent(3, HandpaiFX.Self.IskeepSunZ());
-        Seybuttevent(4, HandpaiFX.Self.IskeepTongH());
-        Seybuttevent(5, HandpaiFX.Self.IskeepHuL());
-        Seybuttevent(6, HandpaiFX.Self.IskeepSiT());
-        Seybuttevent(7, HandpaiFX.Self.IskeepTongHS());
+        Setbuttevent(0, HandpaiFX.Self.IskeepYiD());
+        Setbuttevent(1, HandpaiFX.Self.IskeepLiangD());
+        Setbuttevent(2, HandpaiFX.Self.IskeepSanT());
+        Setbuttevent(3, HandpaiFX.Self.IskeepSunZ());
+        Setbuttevent(4, HandpaiFX.Self.IskeepTongH());
+        Setbuttevent(5, HandpaiFX.Self.IskeepHuL());
+        Setbuttevent(6, HandpaiFX.Self.IskeepSiT());
+        Setbuttevent(7, HandpaiFX.Self.IskeepTongHS());
 
     }
-    void Seybuttevent(byte buttindex,bool iskedian)
+    void Setbuttevent(byte buttindex,bool iskedian)
     {
         Collider keycol = butt[buttindex].GetComponent<Collider>();
         UISlicedSprite keysp = butt[buttindex].FindChild("Background").GetComponent<UISlicedSprite>();
@@ -108,7 +108,7 @@ public class UIbuttopt : MonoBehaviour
     /// <summary>
     ///牌组使用
     /// </summary>
-    public void Paizupsaa(PaiCheckType paiCheck)
+    public void Paizupass(PaiCheckType paiCheck)
     {
         // Cards are removed from PkHelp's group before they take the row mark, and Tmp_pai is
         // cleared only after that.

@@ -110,15 +110,15 @@ public class UIdaQiang : MonoBehaviour {
                 SoundHelper.Self.PlaySound("gaizhang", SoundType.effectSound);
             }
             yield return new WaitForSeconds(1.0f);
-            int alldenfen=0;
+            int alldefen=0;
             for (int j = 0; j < bdnum; j++)
             {
                 // The shooter gains the sum of the targets' losses, e.g. losses 3 and 5 show -3,
                 // -5 and +8. ewzfdians must hold at least as many entries as bdqplayindex.
-                alldenfen+=playdq[i].ewzfdians[j];
+                alldefen+=playdq[i].ewzfdians[j];
                 Showplaydefen(playdq[i].bdqplayindex[j], 0, playdq[i].ewzfdians[j]);
             }
-            Showplaydefen(playdq[i].dqplayindex, 1, alldenfen);
+            Showplaydefen(playdq[i].dqplayindex, 1, alldefen);
             yield return new WaitForSeconds(1.5f);
             Hide();
         }
@@ -126,7 +126,7 @@ public class UIdaQiang : MonoBehaviour {
         // Only after every round has finished is the score panel hidden and the special-hand step
         // started.
         UIbipai.Self.Hide_jifen();
-        Bipai.Self.SepcAnim();
+        Bipai.Self.SpecAnim();
     }
     private void Hide_baoz()
     {

@@ -9,7 +9,7 @@ public class UiShowSpe : MonoBehaviour {
 	public Transform[] players;
     public GameObject paipre;
     Vector3[] PaiPos = new Vector3[13];
-    List<Pk>[] SepcTypeShow = new List<Pk>[PaiParameter.cnPlayerNum];
+    List<Pk>[] SpecTypeShow = new List<Pk>[PaiParameter.cnPlayerNum];
     private static UiShowSpe self = null;
     public static UiShowSpe Self
     {
@@ -26,7 +26,7 @@ public class UiShowSpe : MonoBehaviour {
         }
         for (int kk = 0; kk < PaiParameter.cnPlayerNum; kk++)
         {
-            SepcTypeShow[kk] = new List<Pk>();
+            SpecTypeShow[kk] = new List<Pk>();
             for (byte i = 0; i < 13; i++)
             {
                 GameObject obj = (GameObject)Instantiate(paipre);
@@ -37,7 +37,7 @@ public class UiShowSpe : MonoBehaviour {
                 Pk pp = obj.GetComponent<Pk>();
                 pp.Visible = false;
                 pp.eventsate = false;
-                SepcTypeShow[kk].Add(pp);
+                SpecTypeShow[kk].Add(pp);
             }
         }
         Initpos();
@@ -71,8 +71,8 @@ public class UiShowSpe : MonoBehaviour {
         {
             for (int r = 0; r < PaiNum; r++)
             {
-                // Needs SepcTypeShow filled first, so Start builds the cards before calling this.
-                this.SepcTypeShow[t][r].transform.localPosition = PaiPos[r];
+                // Needs SpecTypeShow filled first, so Start builds the cards before calling this.
+                this.SpecTypeShow[t][r].transform.localPosition = PaiPos[r];
             }
         }
     }
@@ -94,15 +94,15 @@ public class UiShowSpe : MonoBehaviour {
         // ShowPaiIndex.
         for (int i = 0; i < 13; i++)
         {
-            SepcTypeShow[playindex][i].RealVal = paival[i];
-            SepcTypeShow[playindex][i].Visible = false;
+            SpecTypeShow[playindex][i].RealVal = paival[i];
+            SpecTypeShow[playindex][i].Visible = false;
         }
     }
 
     public void ShowPaiIndex(byte playindex)
     {
         players[playindex].gameObject.SetActiveRecursively(true);
-        foreach (Pk pa in SepcTypeShow[playindex])
+        foreach (Pk pa in SpecTypeShow[playindex])
         {
             pa.Visible = true;
         }

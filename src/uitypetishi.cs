@@ -29,7 +29,7 @@ public class uitypetishi : MonoBehaviour {
            }
 
            // Seat 0 has two labels: type[0] under "form" is used by ShowSelf, and selftype under
-           // the effect node is used by GeTShowTypeIndex.
+           // the effect node is used by GetShowTypeIndex.
            if (i == 0)
            {
                speeff[i] = typetran[i].FindChild("play2").GetComponent<Transform>();
@@ -111,7 +111,7 @@ public class uitypetishi : MonoBehaviour {
     /// Unlike ShowPlayType, this writes the specific hand name for every seat and plays the effect
     /// and sound for seat 0 too.
     /// </summary>
-    public void GeTShowTypeIndex(byte playindex , long spectype)
+    public void GetShowTypeIndex(byte playindex , long spectype)
     {
         if (playindex == 0)
         {

@@ -264,7 +264,7 @@ public class RuleTests
         Assert.Equal(PaiType.PAIX_NULL, SpeciaPaitype.GetSpecPaitype(0));
         foreach (PaiType t in System.Enum.GetValues(typeof(PaiType)).Cast<PaiType>().Where(t => t >= PaiType.PAIX_QINGL))
         {
-            Assert.Equal(t, SpeciaPaitype.GetSpecPaitype(SpeciaPaitype.PostSever(t)));
+            Assert.Equal(t, SpeciaPaitype.GetSpecPaitype(SpeciaPaitype.PostServer(t)));
             Assert.NotEmpty(SpeciaPaitype.RetSpeText(t));
         }
         Assert.Equal("四套三条", SpeciaPaitype.RetSpeText(SpeciaPaitype.SI_TAO_SANT_TIAO));
