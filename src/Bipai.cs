@@ -535,22 +535,22 @@ public class WinPlay
     /// </summary>
     public byte Returnwinindex(byte i)
     {
-        byte tmpfloat = 0;
+        byte winindex = 0;
         switch (i)
         {
             case 0:
-                tmpfloat = tdpai_winplayindex;
+                winindex = tdpai_winplayindex;
                 break;
             case 1:
-                tmpfloat = zdpai_winplayindex;
+                winindex = zdpai_winplayindex;
                 break;
             case 2:
-                tmpfloat = wdpai_winplayindex;
+                winindex = wdpai_winplayindex;
                 break;
             default:
                 break;
         }
-        return tmpfloat;
+        return winindex;
     }
 
 }

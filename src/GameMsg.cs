@@ -232,12 +232,12 @@ public class GameMsg : MonoBehaviour
         // Cards are read as one count byte followed by that many Int32 values. A count of 0 passes
         // an empty list.
         byte cardcount = msg.ReadByte();
-        List<int> testvalues = new List<int>();
+        List<int> paival = new List<int>();
         for (int i = 0; i < cardcount; i++)
         {
-            testvalues.Add(msg.ReadInt32());
+            paival.Add(msg.ReadInt32());
         }
-        GameRun.Self.G_Fapai(testvalues);
+        GameRun.Self.G_Fapai(paival);
     }
 
     /// <summary>
@@ -407,10 +407,9 @@ public class GameMsg : MonoBehaviour
     /// <param name="msg"></param>
     private void DealMsg_4_52(MessageDate msg)
     {
-        // Despite the name, this byte is the player count for the loop below.
-        byte isuanfenopen = msg.ReadByte();                  //玩家个数
+        byte playNum = msg.ReadByte();                  //玩家个数
         List<SuanFSJ> sflist = new List<SuanFSJ>();
-        for (int i = 0; i < isuanfenopen; i++)
+        for (int i = 0; i < playNum; i++)
         {
             SuanFSJ tempsf = new SuanFSJ();
             tempsf.playindex = Desk.GetPlayerIndexBySiteId (msg.ReadByte());
@@ -441,12 +440,12 @@ public class GameMsg : MonoBehaviour
 		}
 
 		byte cardcount = msg.ReadByte();
-		List<int> testvalues = new List<int>();
+		List<int> paival = new List<int>();
 		for (int i = 0; i < cardcount; i++)
 		{
-			testvalues.Add(msg.ReadInt32());
+			paival.Add(msg.ReadInt32());
 		}
-		GameRun.Self.G_Reconnect(playstatelist,testvalues);
+		GameRun.Self.G_Reconnect(playstatelist,paival);
 	}
 
     /// <summary>
