@@ -510,7 +510,7 @@ public class HandpaiFX : MonoBehaviour
 				// Fills Ssunz with one three-card straight and two five-card straights when a
 				// split exists. Otherwise Ssunz stays all zero and no value matches the loops
 				// below.
-				byte temp1 = find3ls();//判断13张牌中是否有5张顺的情况
+				find3ls();//判断13张牌中是否有5张顺的情况
 				List<Pk> copyPai = new List<Pk>();
 				foreach (Pk shoupai in Mypai)//获取的手牌
 				{

@@ -225,7 +225,7 @@ public class IPSuanfen : MonoBehaviour
             }
             else if (MessageLogic.G_SuanFenOverState == (byte)RoomId.ScoreBoard_8)
             {
-                MessageLogic.SendMsg_3_1((byte)1, 0, 0);
+                MessageLogic.SendMsg_3_1(1, 0, 0);
             }
             else if (MessageLogic.OnGameOver() == 0)
             {
@@ -247,9 +247,7 @@ public class IPSuanfen : MonoBehaviour
     /// </summary>
     IEnumerator numberAni(UILabel label, long num1, long num2, string Bstr, float time)
     {
-        long beginNum = num1;
         long endNum = num2;
-        string lable_bstr = Bstr;
 
         float maxNumTime = 0.4f;
         bool bPlayer = false;
@@ -319,7 +317,7 @@ public class IPSuanfen : MonoBehaviour
                     int tmpnum = bEachNum[currlen];
                     // Lerps up to the target plus 20 so the digit wraps through two full cycles
                     // before settling. Zero is shown as 1 while spinning.
-                    int num = (int)Mathf.Lerp((float)bEachNum[currlen], (float)(eEachNum[currlen] + 20), smoothval);
+                    int num = (int)Mathf.Lerp(bEachNum[currlen], eEachNum[currlen] + 20, smoothval);
                     num = num % 10;
                     if (num == 0)
                     {
@@ -359,7 +357,7 @@ public class IPSuanfen : MonoBehaviour
                     }
                 }
                 long showNum = long.Parse(numStr);
-                label.text = lable_bstr + showNum.ToString();
+                label.text = Bstr + showNum.ToString();
             }
             yield return 2;
         }

@@ -95,9 +95,7 @@ public class Pk : MonoBehaviour
 	}
 	
 	private void GetpaiValRes(int val){
-		byte huase = 0x00;
 		byte n = Huase;
-		byte m = Paival;
 		string s_h = string.Empty;//用于得到牌值后缀
 		// The big-art scale is reset on every call, because face cards and ranks above 15 enlarge
 		// it.
@@ -229,11 +227,11 @@ public class Pk : MonoBehaviour
 				// An isolated card is snapped back to x = 0 and overlaid with alpha 100 of 255. It
 				// stops raising click and hover events.
 				this.transform.localPosition = new Vector3(0f,this.transform.localPosition.y,this.transform.localPosition.z);
-				tmp_col.color = new Color32((byte)255,(byte)255,(byte)255,(byte)100);
+				tmp_col.color = new Color32(255,255,255,100);
 				eventsate = false;
 			}
 			else{
-				tmp_col.color = new Color32((byte)255,(byte)255,(byte)255,(byte)0);
+				tmp_col.color = new Color32(255,255,255,0);
 				eventsate = true;
 			}
 		}
@@ -249,7 +247,7 @@ public class Pk : MonoBehaviour
 			}
 			else{
 				tmp_col.enabled = true;
-				tmp_col.color = new Color32((byte)255,(byte)255,(byte)255,(byte)100);
+				tmp_col.color = new Color32(255,255,255,100);
 			}
 		}
 	}
@@ -297,13 +295,12 @@ public class Pk : MonoBehaviour
 		float smoothval = 0f;
 		float bTime = Time.time;
 		Vector3 fpos = this.transform.position;
-		Vector3 tpos = toPos;
 		// The last frame can overshoot t = 1, and Lerp clamps it, so the move ends exactly at the
 		// target.
 		while(val < time){
 			val = Time.time - bTime;
 			smoothval = val / time;
-			this.transform.position = Vector3.Lerp( fpos , tpos , smoothval );
+			this.transform.position = Vector3.Lerp( fpos , toPos , smoothval );
 			yield return 2;
 		}
 	}
@@ -328,12 +325,10 @@ public class Pk : MonoBehaviour
 		float val = 0;
 		float smoothval = 0f;
 		float bTime = Time.time;
-		Vector3 fpos = frompos;
-		Vector3 tpos = topos;
 		while(val < time){
 			val = Time.time - bTime;
 			smoothval = val / time;
-			this.transform.localPosition = Vector3.Lerp( fpos , tpos , smoothval );
+			this.transform.localPosition = Vector3.Lerp( frompos , topos , smoothval );
 			yield return 2;
 		}
 		
@@ -391,7 +386,6 @@ public class Pk : MonoBehaviour
 		while(val < time){
 			val = Time.time - bTime;
 			smoothval = val / time;
-			byte alpha = (byte)Mathf.Lerp(fromalpha,toalpha, smoothval);
 			yield return 2;
 		}
 		// Only a fade to zero hides the card when it ends. No alpha value is applied to any sprite

@@ -94,9 +94,9 @@ public class PkHelp : MonoBehaviour {
 	}
 	
 	private byte Getpaival(int pai) {
-		if((byte)(pai & 0x1F) == (byte)(0x0F))
+		if((pai & 0x1F) == 0x0F)
 		{
-			return (byte)(0x02);
+			return 0x02;
 		}
 		else
 			return (byte)(pai & 0x1F);
@@ -109,19 +109,19 @@ public class PkHelp : MonoBehaviour {
 		byte huase = (byte)((pai >> 5) & 0x0F);		//原色值用来显示
 		if(huase == 0x01)//方块
 		{
-			huase = (byte)0x00;
+			huase = 0x00;
 		}
 		else if(huase == 0x02)//梅花
 		{
-			huase = (byte)0x01;
+			huase = 0x01;
 		}
 		else if(huase == 0x04)//红心
 		{
-			huase = (byte)0x02;
+			huase = 0x02;
 		}
 		else if(huase == 0x08)//桃心
 		{
-			huase = (byte)0x03;
+			huase = 0x03;
 		}
 		return huase;
 	}	

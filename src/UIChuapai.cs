@@ -221,7 +221,7 @@ public class UIChuapai : MonoBehaviour {
             }
             else if (zdpaitype != PaiType.PAIX_NULL)
             {
-                if ((int)tdpaitype < (int)zdpaitype)
+                if (tdpaitype < zdpaitype)
                 {
                     flag = true;
                 }
@@ -243,7 +243,7 @@ public class UIChuapai : MonoBehaviour {
             }
             else if (wdpaitype != PaiType.PAIX_NULL)
             {
-                if ((int)tdpaitype < (int)wdpaitype)
+                if (tdpaitype < wdpaitype)
                 {
                     flag = true;
                 }
@@ -370,7 +370,7 @@ public class UIChuapai : MonoBehaviour {
 			else{
 				if(tdpaitype != PaiType.PAIX_NULL && wdpaitype != PaiType.PAIX_NULL){
 					//头道不为空 并且尾道不为空
-					if((int)tdpaitype <= (int)zdpaitype && (int)zdpaitype <= (int)wdpaitype){
+					if(tdpaitype <= zdpaitype && zdpaitype <= wdpaitype){
 						flag = true;
 						if(tdpaitype == zdpaitype){
 							if(PkHelp.Self.Cont_paizu(zdpaitype,UI_tdpai,tmp_pai) == 2){
@@ -395,7 +395,7 @@ public class UIChuapai : MonoBehaviour {
 					}
 				}
 				else if (tdpaitype != PaiType.PAIX_NULL){
-					if((int)tdpaitype < (int)zdpaitype){
+					if(tdpaitype < zdpaitype){
 						flag = true;
 					}
 					else if(tdpaitype == zdpaitype){
@@ -411,7 +411,7 @@ public class UIChuapai : MonoBehaviour {
 					}
 				}
 				else if(wdpaitype != PaiType.PAIX_NULL){
-					if((int)zdpaitype < (int)wdpaitype){
+					if(zdpaitype < wdpaitype){
 						flag = true;
 					}
 					else if(zdpaitype == wdpaitype){
@@ -486,7 +486,7 @@ public class UIChuapai : MonoBehaviour {
             }
             else if (zdpaitype != PaiType.PAIX_NULL)
             {
-                if ((int)zdpaitype < (int)wdpaitype)
+                if (zdpaitype < wdpaitype)
                 {
                     flag = true;
                 }
@@ -510,7 +510,7 @@ public class UIChuapai : MonoBehaviour {
             }
             else if (tdpaitype != PaiType.PAIX_NULL)
             {
-                if ((int)tdpaitype < (int)wdpaitype)
+                if (tdpaitype < wdpaitype)
                 {
                     flag = true;
                 }

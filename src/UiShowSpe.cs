@@ -48,8 +48,6 @@ public class UiShowSpe : MonoBehaviour {
         int PaiNum = 13;
         float JIANXIJU = 0.1f;
         float OFF = 25;
-        int i = 0;
-        int n = 0;
         // 13 is odd, so cards sit at (r-6)*25 along z, from -150 to 150, rising 0.1 per card so
         // later cards draw above earlier ones.
         int a = PaiNum / 2;
@@ -57,14 +55,14 @@ public class UiShowSpe : MonoBehaviour {
         {
             for (int t = 0; t < PaiNum; t++)
             {
-                this.PaiPos[t] = new Vector3(0f, (float)(t * JIANXIJU), ((((float)(t - a)) + 0.5f) * OFF));
+                this.PaiPos[t] = new Vector3(0f, t * JIANXIJU, (t - a + 0.5f) * OFF);
             }
         }
         else
         {
             for (int r = 0; r < PaiNum; r++)
             {
-                this.PaiPos[r] = new Vector3(0f, (float)(r * JIANXIJU), ((float)((r - a) * OFF)));
+                this.PaiPos[r] = new Vector3(0f, r * JIANXIJU, (r - a) * OFF);
             }
         }
         for (int t = 0; t < PaiParameter.cnPlayerNum; t++)
@@ -89,7 +87,6 @@ public class UiShowSpe : MonoBehaviour {
     public void ShowSpeTypePai(byte playindex,List<int> paival)
     {
         players[playindex].gameObject.SetActiveRecursively(true);
-        int num = paival.Count;
         // paival must hold at least 13 values. Cards are loaded hidden and only shown by
         // ShowPaiIndex.
         for (int i = 0; i < 13; i++)

@@ -11,7 +11,6 @@ public class cameraYingzi : MonoBehaviour
 	void OnPreRender()
 	{
 		currC.clearFlags=CameraClearFlags.SolidColor;
-        currC.clearFlags = CameraClearFlags.SolidColor;
         currC.SetReplacementShader(shader,string.Empty);
 
 	}
