@@ -85,7 +85,7 @@ public class GameRun : MonoBehaviour
         switch (type)
         {
             case 1:
-                if (MessageLogic.G_SuanFenOverState == 8)
+                if (MessageLogic.G_SuanFenOverState == (byte)RoomId.ScoreBoard_8)
                 {
                     GameMsg.Self.SendMsg_4_1(true);
                 }

@@ -353,14 +353,14 @@ public class SoundHelper :MonoBehaviour
         {
             // The raw value is stored before clamping, so the fade cap above can be outside 0..1.
             currBackSoundVal = val;
-            targets[0].volume = Mathf.Clamp01(val);
+            targets[(int)SoundType.backSound].volume = Mathf.Clamp01(val);
         }
         else
         {
             // Track 0 is the background track; every other track gets the effect volume.
             for (int i = 0; i < targets.Length; i++)
             {
-                if (i != 0)
+                if (i != (int)SoundType.backSound)
                 {
                     targets[i].volume = Mathf.Clamp01(val);
                 }
@@ -391,7 +391,7 @@ public class SoundHelper :MonoBehaviour
             if (backsoundenable)
                 PlaySound("back", SoundType.backSound);
             else
-                targets[0].Stop();
+                targets[(int)SoundType.backSound].Stop();
         }
     }
 
