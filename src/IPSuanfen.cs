@@ -225,7 +225,7 @@ public class IPSuanfen : MonoBehaviour
             }
             else if (MessageLogic.G_SuanFenOverState == (byte)RoomId.ScoreBoard_8)
             {
-                MessageLogic.SendMsg_3_1(1, 0, 0);
+                MessageLogic.SendMsg_3_1((byte)AccountOperate.ACCNT_FREE, 0, 0);
             }
             else if (MessageLogic.OnGameOver() == 0)
             {

@@ -99,16 +99,16 @@ public class UIDaoJiShi : MonoBehaviour {
                 case 2:
                     // On timeout a player still at the table cancels matching; in a non-owner room
                     // they also leave the room.
-                    if (Desk.Players[0].State != 0)
+                    if (Desk.Players[0].State != (byte)AccountState.Access)
                     {
                         if (Desk.DeskType == 0)
                         {
-                            MessageLogic.SendMsg_3_1(2, 0, 0);//匹配中取消匹配
+                            MessageLogic.SendMsg_3_1((byte)AccountOperate.ACCNT_UP, 0, 0);//匹配中取消匹配
                         }
                         else if (Desk.DeskType == 1 && Desk.Owner != Desk.Players[0].Uid)
                         {
-                            MessageLogic.SendMsg_3_1(2, 0, 0);
-                            MessageLogic.SendMsg_2_11(2, Room.currRoomInfo.roomIndex, 0, 0, 0, 0);//退出
+                            MessageLogic.SendMsg_3_1((byte)AccountOperate.ACCNT_UP, 0, 0);
+                            MessageLogic.SendMsg_2_11((byte)EnterAndLeaveDeskCmd.ACTION_OUT_ROOM, Room.currRoomInfo.roomIndex, 0, 0, 0, 0);//退出
                         }
                     }
                     UIMainOper.Self.ShowGameOper(1);
