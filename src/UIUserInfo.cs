@@ -88,9 +88,6 @@ public class UIUserInfo : MonoBehaviour
     }
     public void ShowUserInfo(byte playerIdx)
     {
-        // This local value is not used here, and the label shows m_Coin0.
-        long coin = Desk.Players[playerIdx].m_Coin6;
-
         userNames[playerIdx].text = Desk.Players[playerIdx].shortNick;
         this.coin[playerIdx].text = Desk.Players[playerIdx].m_Coin0.ToString();
 
