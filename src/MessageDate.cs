@@ -65,14 +65,12 @@ public class MessageDate
 
     public int ReadInt32()
     {
-        int val = BitConverter.ToInt32(Take(4), 0);
-        return val;
+        return BitConverter.ToInt32(Take(4), 0);
     }
 
     public long ReadInt64()
     {
-        long val = BitConverter.ToInt64(Take(8), 0);
-        return val;
+        return BitConverter.ToInt64(Take(8), 0);
     }
 
     public string ReadString()
